@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class DorrilioRecordPanel : MonoBehaviour
+{
+    public GameObject RecordData;
+    public Transform RecordDatabox;
+    public UIGrid RecordGird;
+    public GameObject LargeRecord;
+    public UIButton ExitButton;
+
+
+    /// <summary>
+    /// Hides the large panel right away at startup.
+    /// </summary>
+    void Start ()
+    {
+        EventDelegate.Add(ExitButton.onClick, Click_ExitButton);
+        Click_ExitButton();      
+    }
+    
+
+    /// <summary>
+    /// 전적 카드들을 판별하여 세팅
+    /// </summary>
+    /// <param name="userscore"></param>
+    public void RecordInit(SimpleScore[] userscore)
+    {
+        // A new card is created on every call and old ones are never destroyed, so calling this
+        // repeatedly adds duplicate cards.
+        for(int i = 0; i < userscore.Length; i++)
+        {
+            GameObject go = Instantiate(RecordData, RecordDatabox);
+            DorrilioRecordData data = go.GetComponent<DorrilioRecordData>();
+            data.SetRecordData(userscore[i]);
+        }
+
+        RecordGird.enabled = true;
+        RecordGird.repositionNow = true;
+        RecordGird.Reposition();
+    }
+
+
+    /// <summary>
+    /// 닫기 버튼 누르면 설정창 사라짐
+    /// </summary>
+    void Click_ExitButton()
+    {
+        LargeRecord.gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class TestClass : MonoBehaviour
+{
+    public void BtnOnClick()
+    {
+        SceneManager.LoadScene("Login");
+        cSingleton<ClientPeer>.instance.Disconnect();
+    }
+}
