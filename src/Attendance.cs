@@ -72,11 +72,11 @@ public class Attendance : MonoBehaviour
 
                 if (i == 0)
                 {
-                    str = string.Format("{0} {1}", cSingleton<GlobalManager>.instance.itemKindbyNameEndKey[attendItem.kind].Key, attendItem.count.GetMoneyString(true));
+                    str = string.Format("{0} {1}", cSingleton<GlobalManager>.instance.itemKindbyNameEndKey[attendItem.kind].Key, Utility.GetMoneyString(attendItem.count, true));
                 }
                 else
                 {
-                    str = string.Format("{0}\n{1} {2}", str, cSingleton<GlobalManager>.instance.itemKindbyNameEndKey[attendItem.kind].Key, attendItem.count.GetMoneyString(true));
+                    str = string.Format("{0}\n{1} {2}", str, cSingleton<GlobalManager>.instance.itemKindbyNameEndKey[attendItem.kind].Key, Utility.GetMoneyString(attendItem.count, true));
                 }
             }
 

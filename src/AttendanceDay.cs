@@ -26,7 +26,7 @@ public class AttendanceDay : MonoBehaviour
         spItemIcon.spriteName = cSingleton<GlobalManager>.instance.itemKindbyNameEndKey[attendItem.kind].Value;
         spItemIcon.MakePixelPerfect();
 
-        lbKindInfo.text = string.Format("{0} {1}", cSingleton<GlobalManager>.instance.itemKindbyNameEndKey[attendItem.kind].Key, _attendItem.count.GetMoneyString(true));
+        lbKindInfo.text = string.Format("{0} {1}", cSingleton<GlobalManager>.instance.itemKindbyNameEndKey[attendItem.kind].Key, Utility.GetMoneyString(_attendItem.count, true));
 
         // 프로필꾸미기 슬롯만 1/2 크기로 사용
         switch (attendItem.kind)

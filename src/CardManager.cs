@@ -131,14 +131,14 @@ public class CardManager : MonoBehaviour
                 inGameUserSlots[0].GetCardObjByIndex(i + 1).GetComponent<UISprite>().color = new Color(0.6f, 0.6f, 0.6f);
             }
         }
-        // The slide-left animation exists only for SUTDA; other modes keep cards in place.
-        if (GlobalManager.instance.gameMode == GameMode.SUTDA)
+        // The slide-left animation exists only for the 3-card mode (NONE); other modes keep cards in place.
+        if (GlobalManager.instance.gameMode == GameMode.NONE)
             inGameUserSlots[0].StartAnimation("AniMoveLeft", 1f);        
     }
 
     public void OtherUserfirstCardSelected(PlayerPosition pos, SutdaCard card)
     {
-        if (GlobalManager.instance.gameMode == GameMode.SUTDA)
+        if (GlobalManager.instance.gameMode == GameMode.NONE)
             inGameUserSlots[inGameManager.GetClientSlot(pos)].StartAnimation("AniMoveLeft", 1f);       
     }
 

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Photon;
 
 using ExitGames.Client.Photon;
-using CustomDataTypes;
 using System;
 
 public class ClientPeer : cSingleton<ClientPeer>

@@ -268,7 +268,7 @@ public class DorrilioMailPanel : MonoBehaviour
     /// <summary>
     /// 우편함 요청
     /// </summary>
-    void RequestMailBox()
+    public void RequestMailBox()
     {
         MailboxRequest req = new MailboxRequest();
         req.userId = GlobalManager.instance.user.userId;

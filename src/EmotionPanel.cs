@@ -30,7 +30,7 @@ public class EmotionPanel : MonoBehaviour {
 
         // This is registered in Start, so ingameManager from Awake is already set when a
         // notification is handled.
-        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.ReceiveEmoji, OnReceiveEmotionResponse);
+        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.SendEmoji, OnReceiveEmotionResponse);
 
 
         ButtonInit();
@@ -207,7 +207,7 @@ public class EmotionPanel : MonoBehaviour {
             {
                 // Maps the server seat to a local slot. emotionss needs an entry for every slot
                 // that GetClientSlot can return.
-                int clientSlot = ingameManager.GetClientSlot((int)response.pos);
+                int clientSlot = ingameManager.GetClientSlot(response.pos);
                 emotionss[clientSlot].ExpressEmotion((eEmotion)response.emojiNo, true);
             }
         });

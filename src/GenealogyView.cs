@@ -21,9 +21,9 @@ public class GenealogyView : MonoBehaviour {
             genealogyList = Genealogy_Godori.listGenealogy;
         else
 	        genealogyList = Genealogy.listGenealogy;
-        // Only in SUTDA mode are earlier clones destroyed, so calling Init again in another mode
+        // Only in the 3-card mode (NONE) are earlier clones destroyed, so calling Init again in another mode
         // adds another set of labels.
-        if(cSingleton<GlobalManager>.instance.gameMode == GameMode.SUTDA)
+        if(cSingleton<GlobalManager>.instance.gameMode == GameMode.NONE)
 		{
 			foreach (GameObject instObj in instObjList)
 			{

@@ -158,8 +158,8 @@ public class InGameManager : MonoBehaviour
         // Clears handlers left from an earlier scene before registering this screen's handlers, so
         // old callbacks cannot act on destroyed objects.
         cSingleton<ClientPeer>.instance.ClearReceiveNotification();
-        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.Disconnected, OnReceiveDisconnectedMessage);
-        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.Notice, OnReceiveNoticeMessage);
+        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.DisconnectedMessage, OnReceiveDisconnectedMessage);
+        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.NoticeMessage, OnReceiveNoticeMessage);
         cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.RoomInfo, OnReceiveRoomInfoResponse);
         cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.LeaveRoom, OnLeaveRoomResponse);
         cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.MoveRoom, OnMoveRoomResponse);
@@ -175,8 +175,8 @@ public class InGameManager : MonoBehaviour
         cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.StartRematchGame, OnStartRematchGameResponse);
         cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.JoinRematch, OnJoinRematchResponse);
         cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.ReportBackground, OnReceiveBackgroundResponse);
-        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.Jackpot, OnReceiveJackpot);
-        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.Jackpot2, OnReceiveJackpot2);
+        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.SavedJackpot, OnReceiveJackpot);
+        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.SavedJackpot2, OnReceiveJackpot2);
 
         Mapping();
         // The room info request is sent in the middle of setup. Its response is handed to
@@ -548,7 +548,7 @@ public class InGameManager : MonoBehaviour
                 jackpot2Effect.OnJackPot2Effect();
             }
 
-            if (cSingleton<GlobalManager>.instance.gameMode == GameMode.TREE)
+            if (cSingleton<GlobalManager>.instance.gameMode == GameMode.NONE)
             {
                 if (cSingleton<GlobalManager>.instance.inGameEventDict.ContainsKey(GameEventKind.JANGSA))
                 {
@@ -1161,7 +1161,7 @@ public class InGameManager : MonoBehaviour
         // on the duplicate Add.
         cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.JoinPlayerInfo, OnReceiveJoinPlayerInfoResponse);
 
-        if (cSingleton<GlobalManager>.instance.gameMode == GameMode.TREE)
+        if (cSingleton<GlobalManager>.instance.gameMode == GameMode.NONE)
         {
             if (cSingleton<GlobalManager>.instance.inGameEventDict.ContainsKey(GameEventKind.JANGSA))
             {
@@ -1664,7 +1664,7 @@ public class InGameManager : MonoBehaviour
         bannerController.gameObject.SetActive(true);
         jackpot2Effect.OffJackPot2Effect();
 
-        if (cSingleton<GlobalManager>.instance.gameMode == GameMode.TREE)
+        if (cSingleton<GlobalManager>.instance.gameMode == GameMode.NONE)
         {
             objBackground.SetActive(true);
             objBackgroundEvent.SetActive(false);

@@ -148,7 +148,7 @@ public class InGameUserSlot : MonoBehaviour
                 {
                     // In normal mode every opened card is drawn on the second slot, whatever its
                     // index.
-                    if(cSingleton<GlobalManager>.instance.gameMode == GameMode.NORMAL)
+                    if(cSingleton<GlobalManager>.instance.gameMode == GameMode.NONE)
                     {
                         go = card2Pos;
                     }
@@ -571,7 +571,7 @@ public class InGameUserSlot : MonoBehaviour
             inGameManager.cardManager.lastCardOpenAction3.EndLastCardAction(false);
         }
         
-        if (cSingleton<GlobalManager>.instance.gameMode == GameMode.NORMAL)
+        if (cSingleton<GlobalManager>.instance.gameMode == GameMode.NONE)
         {
             if (isThereaRematch)
             {

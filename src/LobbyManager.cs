@@ -355,8 +355,8 @@ public class LobbyManager : MonoBehaviour
         // Handlers left registered by the previous scene are dropped first, so that each code
         // below maps only to this lobby's callback.
         cSingleton<ClientPeer>.instance.ClearReceiveNotification();
-        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.Disconnected, OnReceiveDisconnectedMessage);
-        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.Notice, OnReceiveNoticeMessage);
+        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.DisconnectedMessage, OnReceiveDisconnectedMessage);
+        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.NoticeMessage, OnReceiveNoticeMessage);
 
         cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.UserInfo, OnReceiveUserInfoResponse);
         cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.JoinRoom, OnReceiveJoinRoomResponse);
@@ -377,8 +377,8 @@ public class LobbyManager : MonoBehaviour
         cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.ScoreReset, OnReceiveScoreReset);
         cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.FreeCharge, OnReceiveFreeCharge);
 
-        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.Jackpot, OnReceiveJackpot);
-        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.Jackpot2, OnReceiveJackpot2);
+        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.SavedJackpot, OnReceiveJackpot);
+        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.SavedJackpot2, OnReceiveJackpot2);
 
         //모든 초기화
         Init();

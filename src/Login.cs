@@ -72,8 +72,8 @@ public class Login : MonoBehaviour
         cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.StoreInfo, OnReceiveStoreInfo);
         cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.GameEventInfo, OnReceiveGameEventInfo);
         cSingleton<ClientPeer>.instance.RegisterReceiveNotification(OperationCode.AttendInfo, ReceiveAttendInfo);
-        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.Jackpot, OnReceiveJackpot);
-        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.Jackpot2, OnReceiveJackpot2);
+        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.SavedJackpot, OnReceiveJackpot);
+        cSingleton<ClientPeer>.instance.RegisterReceiveNotification(EventCode.SavedJackpot2, OnReceiveJackpot2);
         //서버 연결
         cSingleton<ClientPeer>.instance.Connect(ipAddress);
         //버튼 클릭 맵핑

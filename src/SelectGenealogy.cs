@@ -1,4 +1,3 @@
-using deVoid.UIFramework;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,21 +1,5 @@
 using System.Collections.Generic;
 
-public class FreeChargeRequest : ClientRequest
-{
-    public int userId;
-
-    public FreeChargeRequest()
-    {
-        CmdName = "FreeChargeRequest";
-        ResCmdName = "FreeChargeResponse";
-    }
-}
-    
-public class FreeChargeResponse : ServerResponse
-{
-    public long gold;
-}
-
 public static class FreeChargeRequestParameters
 {
     /// <summary>

@@ -1,19 +1,5 @@
 using System.Collections.Generic;
 
-public class ScoreRequest : ClientRequest
-{
-    public ScoreRequest()
-    {
-        CmdName = "GetScoreRequest";
-        ResCmdName = "GetScoreResponse";
-    }
-}
-
-public class ScoreResponse : ServerResponse
-{
-    public SimpleScore[] scoreArray;
-}
-
 public static class ScoreResponseParameters
 {
     /// <summary>

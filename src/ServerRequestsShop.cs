@@ -1,23 +1,5 @@
 using System.Collections.Generic;
 
-public class StoreInfoRequest : ClientRequest
-{
-    public int userId;
-
-    public StoreInfoRequest()
-    {
-        // These command names are lower case, unlike the score and settings messages, and must
-        // match the server's names exactly.
-        CmdName = "storeinfo";
-        ResCmdName = "storeinforesponse";
-    }
-}
-    
-public class StoreInfoResponse : ServerResponse
-{
-    public StoreItem[] itemArray;
-}
- 
 public static class StoreInfoRequestParameters
 {
     public static Dictionary<byte, object> GetParameters(StoreInfoRequest packet)
@@ -96,23 +78,6 @@ public static class StoreInfoResponseParameters
     }
 }
 
-public class BuyItemRequest : ClientRequest
-{
-    public int userId;
-    public int itemNo;
-
-    public BuyItemRequest()
-    {
-        CmdName = "buyitemrequest";
-        ResCmdName = "buyitemresponse";
-    }
-}
-    
-public class BuyItemResponse : ServerResponse
-{
-    public int itemNo;
-}
- 
 public static class BuyItemRequestParameters
 {
     public static Dictionary<byte, object> GetParameters(BuyItemRequest packet)
@@ -159,24 +124,6 @@ public static class BuyItemResponseParameters
     }
 }
 
-public class BuyIAPRequest : ClientRequest
-{
-    public int userId;
-    public int itemNo;
-    public string purchaseToken;
-
-    public BuyIAPRequest()
-    {
-        CmdName = "buyiaprequest";
-        ResCmdName = "buyiapresponse";
-    }
-}
-    
-public class BuyIAPResponse : ServerResponse
-{
-    public int itemNo;
-}
- 
 public static class BuyIAPRequestParameters
 {
     public static Dictionary<byte, object> GetParameters(BuyIAPRequest packet)
@@ -226,23 +173,6 @@ public static class BuyIAPResponseParameters
     }
 }
 
-public class AllowIAPRequest : ClientRequest
-{
-    public int userId;
-    public int itemNo;
-
-    public AllowIAPRequest()
-    {
-        CmdName = "allowiaprequest";
-        ResCmdName = "allowiapresponse";
-    }
-}
-    
-public class AllowIAPResponse : ServerResponse
-{
-    public int itemNo;
-}
- 
 public static class AllowIAPRequestParameters
 {
     public static Dictionary<byte, object> GetParameters(AllowIAPRequest packet)
@@ -290,21 +220,6 @@ public static class AllowIAPResponseParameters
     }
 }
 
-public class PersonalAuthRequest : ClientRequest
-{
-    public int userId;
-
-    public PersonalAuthRequest()
-    {
-        CmdName = "PersonalAuthRequest";
-        ResCmdName = "PersonalAuthResponse";
-    }
-}
-    
-public class PersonalAuthResponse : ServerResponse
-{
-}
- 
 public static class PersonalAuthRequestParameters
 {
     public static Dictionary<byte, object> GetParameters(PersonalAuthRequest packet)
@@ -343,21 +258,6 @@ public static class PersonalAuthResponseParameters
         if (element.ContainsKey(index)) response.result = (OperationResult)element[index++];
         if (element.ContainsKey(index)) response.message = (ErrorMessage)element[index++];
         return response;
-    }
-}
-
-/// <summary>
-/// No mailbox response type appears with this request, and its ResCmdName names the reply the
-/// caller waits for.
-/// </summary>
-public class MailboxRequest : ClientRequest
-{
-    public int userId;
-
-    public MailboxRequest()
-    {
-        CmdName = "mailboxrequest";
-        ResCmdName = "mailboxresponse";
     }
 }
 

@@ -1,23 +1,5 @@
 using System.Collections.Generic;
 
-public class UserSettingChangeRequest : ClientRequest
-{
-    public int userId;
-    public UserSettingType setType;
-    public PortraitType poType;
-    public int num;
-    
-    public UserSettingChangeRequest()
-    {
-        CmdName = "UserSettingChangeRequest";
-        ResCmdName = "UserSettingChangeResponse";
-    }
-}
-    
-public class UserSettingChangeResponse : ServerResponse
-{
-}
-
 public static class UserSettingChangeRequestParameters
 {
     /// <summary>
@@ -77,22 +59,6 @@ public static class UserSettingChangeResponseParameters
     }
 }
 
-public class NicknameChangeRequest : ClientRequest
-{
-    public int userId;
-    public string nickname;
-
-    public NicknameChangeRequest()
-    {
-        CmdName = "NicknameChangeRequest";
-        ResCmdName = "NicknameChangeResponse";
-    }
-}
-    
-public class NicknameChangeResponse : ServerResponse
-{
-}
-
 public static class NicknameChangeRequestParameters
 {
     /// <summary>
@@ -137,21 +103,6 @@ public static class NicknameChangeResponseParameters
         if (element.ContainsKey(index)) response.message = (ErrorMessage)element[index++];
         return response;
     }
-}
-
-public class ScoreResetRequest : ClientRequest
-{
-    public int userId;
-
-    public ScoreResetRequest()
-    {
-        CmdName = "ScoreResetRequest";
-        ResCmdName = "ScoreResetResponse";
-    }
-}
-    
-public class ScoreResetResponse : ServerResponse
-{
 }
 
 public static class ScoreResetRequestParameters

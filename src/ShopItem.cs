@@ -115,7 +115,7 @@ public class ShopItem : MonoBehaviour
                     {
                         // Paying with real money needs a Facebook or Google login; guests only get
                         // an error popup.
-                        if(GlobalManager.instance.user.LoginType == IdType.NONE)
+                        if(GlobalManager.instance.user.LoginType == IdType.GENERAL)
                         {
                             CommonPopup popup = GlobalManager.instance.CreatePopup(lobbyManager.cameraTrans);
                             popup.Init(CommonPopup.PopupType.OneButton, "결제 오류", "구글 or 페이스북 로그인을 하셔야\n결제를 진행할 수 있습니다.", null);

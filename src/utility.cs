@@ -254,7 +254,7 @@ public class Utility
     {
         long value = 0;
 
-        if (mode == GameMode.TEXAS)
+        if (mode == GameMode.NONE)
         {
             switch (kind)
             {
@@ -317,7 +317,7 @@ public class Utility
     {
         long value = 0;
 
-        if (mode == GameMode.TEXAS)
+        if (mode == GameMode.NONE)
         {
             switch (kind)
             {
