@@ -49,6 +49,14 @@ public class UIToggle : MonoBehaviour
     /// </summary>
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
+    /// <summary>
+    /// Toggles that share a non-zero group are radio buttons: turning one on turns the others off,
+    /// and a tap does not turn off the one that is on.
+    /// </summary>
+    public int group;
+
+    static List<UIToggle> list = new List<UIToggle>();
+
     [SerializeField]
     bool mValue;
 
@@ -63,9 +71,29 @@ public class UIToggle : MonoBehaviour
             if (mValue != value)
             {
                 mValue = value;
+                if (value && group != 0)
+                {
+                    foreach (UIToggle other in list.ToArray())
+                    {
+                        if (other != this && other != null && other.group == group)
+                        {
+                            other.value = false;
+                        }
+                    }
+                }
                 EventDelegate.Execute(onChange);
             }
         }
+    }
+
+    void OnEnable()
+    {
+        list.Add(this);
+    }
+
+    void OnDisable()
+    {
+        list.Remove(this);
     }
 
     /// <summary>
@@ -73,7 +101,7 @@ public class UIToggle : MonoBehaviour
     /// </summary>
     public void OnClick()
     {
-        if (NGUITools.CanTouch(this))
+        if (NGUITools.CanTouch(this) && !(group != 0 && mValue))
         {
             value = !value;
         }

@@ -18,6 +18,7 @@
 //   Engine.PressKey(KeyCode key)                     the key is down during the next frame.
 //   Engine.Pause(bool paused)                        sends OnApplicationPause(paused).
 //   Engine.QuitRequested                             set by Application.Quit.
+//   Engine.Quit()                                    the host ends: sends OnApplicationQuit.
 //   Engine.Objects()                                 every scene object (kept ones too, not prefabs),
 //       roots in creation order, each followed by its descendants.
 //   Engine.PathOf(GameObject go)                     names from the scene root joined by '/'.
@@ -40,7 +41,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
@@ -195,6 +195,11 @@ namespace UnityEngine
             time += 1.0 / rate;
             FrameCount++;
             inFrame = false;
+        }
+
+        public static void Quit()
+        {
+            SendToAll("OnApplicationQuit");
         }
 
         public static void PressKey(KeyCode key)

@@ -1,7 +1,6 @@
 // Stands in for UnityEngine.GameObject, Component, Behaviour and MonoBehaviour: the object
 // hierarchy, components, activation and coroutines. Messages (Awake, Start, Update, ...) are sent
 // by the world in Engine.cs.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 

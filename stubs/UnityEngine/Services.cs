@@ -83,17 +83,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Sends OnApplicationQuit to every active component and sets Engine.QuitRequested; the host
-        /// ends the program.
+        /// Sets Engine.QuitRequested; the host ends the program with Engine.Quit, which sends
+        /// OnApplicationQuit as Unity does when the application ends.
         /// </summary>
         public static void Quit()
         {
-            if (Engine.QuitRequested)
-            {
-                return;
-            }
             Engine.QuitRequested = true;
-            Engine.SendToAll("OnApplicationQuit");
         }
     }
 
