@@ -59,6 +59,17 @@ public class Login : MonoBehaviour
         string version = string.Format("Version : {0:0.0}", cSingleton<GlobalManager>.instance.dVersion);
         lbVersion.text = version;
        
+        if (cSingleton<GlobalManager>.instance.isDisconnected) //게임중 연결이끊어지면 로그인씬도 연결끊김 팝업이 나오게 
+        {
+            CommonPopup coRuleConfirmPopUp = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
+            coRuleConfirmPopUp.Init(CommonPopup.PopupType.OneButton, "연결 끊김", cSingleton<GlobalManager>.instance.strDisconnected,
+            delegate
+            {
+                cSingleton<ClientPeer>.instance.Disconnect();
+                QuitCommon();
+            });
+        }
+
         cSingleton<GlobalManager>.instance.GlobalManagerReset();
 
         cSingleton<GlobalManager>.instance.sceneCameraTrans = cameraTrans;
@@ -78,17 +89,6 @@ public class Login : MonoBehaviour
         cSingleton<ClientPeer>.instance.Connect(ipAddress);
         //버튼 클릭 맵핑
         Mapping();
-
-        if (cSingleton<GlobalManager>.instance.isDisconnected) //게임중 연결이끊어지면 로그인씬도 연결끊김 팝업이 나오게 
-        {
-            CommonPopup coRuleConfirmPopUp = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
-            coRuleConfirmPopUp.Init(CommonPopup.PopupType.OneButton, "연결 끊김", cSingleton<GlobalManager>.instance.strDisconnected,
-            delegate
-            {
-                cSingleton<ClientPeer>.instance.Disconnect();
-                QuitCommon();
-            });
-        }
     }
 
     public WWW www;
