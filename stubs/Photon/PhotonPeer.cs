@@ -18,6 +18,9 @@ namespace ExitGames.Client.Photon
         // Keeps Service calls from several threads in arrival order.
         readonly object serviceGate = new object();
         readonly Queue<Action> arrived = new Queue<Action>();
+        static readonly List<PhotonPeer> peers = new List<PhotonPeer>();
+        // Set by CloseAll: the peer reports nothing more.
+        bool silenced;
 
         PeerStateValue state = PeerStateValue.Disconnected;
         TcpClient tcp;
@@ -27,6 +30,37 @@ namespace ExitGames.Client.Photon
         public PhotonPeer(IPhotonPeerListener listener, ConnectionProtocol protocol)
         {
             this.listener = listener;
+            lock (peers)
+            {
+                peers.Add(this);
+            }
+        }
+
+        /// <summary>
+        /// Not Photon's: closes every peer at once, as the end of the process would, and drops what
+        /// they would still report. The tests call it between two runs of the game in one process.
+        /// </summary>
+        public static void CloseAll()
+        {
+            lock (peers)
+            {
+                foreach (PhotonPeer peer in peers)
+                {
+                    lock (peer.arrived)
+                    {
+                        peer.silenced = true;
+                        peer.arrived.Clear();
+                    }
+                    lock (peer.gate)
+                    {
+                        if (peer.tcp != null)
+                        {
+                            peer.tcp.Close();
+                        }
+                    }
+                }
+                peers.Clear();
+            }
         }
 
         public PeerStateValue PeerState
@@ -154,7 +188,10 @@ namespace ExitGames.Client.Photon
         {
             lock (arrived)
             {
-                arrived.Enqueue(action);
+                if (!silenced)
+                {
+                    arrived.Enqueue(action);
+                }
             }
         }
 
