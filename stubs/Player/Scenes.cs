@@ -1,0 +1,57 @@
+// Part of the Unity player stand-in: the scene table, what the game's scene and prefab assets would
+// hold and the code reads (DESIGN.md "The Player"). Each scene is one method that makes the scene's
+// root objects; every field left unset gets the engine's blank placeholder.
+using UnityEngine;
+
+namespace Player
+{
+    public static partial class Scenes
+    {
+        /// <summary>
+        /// Registers every scene, in build order.
+        /// </summary>
+        public static void Register()
+        {
+            Engine.RegisterScene("FirstStart", FirstStartScene);
+            Engine.RegisterScene("Logo", LogoScene);
+            Engine.RegisterScene("Login", LoginScene);
+            RegisterLobby();
+            RegisterGameRooms();
+        }
+
+        // Written in the files that build the Lobby (Lobby) and the game rooms (Loading, InGame,
+        // InGame_Godori).
+        static partial void RegisterLobby();
+        static partial void RegisterGameRooms();
+
+        /// <summary>
+        /// The object named TimeCheckPanel that every scene holds, for GameTimeCheck's hourly
+        /// warning: its back sprite, with the label on it, shows only while the warning does.
+        /// </summary>
+        static void TimeCheckPanel()
+        {
+            TimeCheckLabel panel = new GameObject("TimeCheckPanel").AddComponent<TimeCheckLabel>();
+            panel.BackSprite = Engine.Child(panel.gameObject, "BackSprite").AddComponent<UISprite>();
+            panel.TimeLabel = Engine.Child(panel.BackSprite.gameObject, "TimeLabel").AddComponent<UILabel>();
+            panel.BackSprite.gameObject.SetActive(false);
+        }
+
+        // A prefab asset whose root carries T.
+        static T Prefab<T>(string name) where T : Component
+        {
+            return Engine.CreatePrefab(name).AddComponent<T>();
+        }
+
+        // count blank clips named name0, name1, ...
+        static AudioClip[] Clips(string name, int count)
+        {
+            AudioClip[] clips = new AudioClip[count];
+            for (int i = 0; i < count; i++)
+            {
+                clips[i] = new AudioClip();
+                clips[i].name = name + i;
+            }
+            return clips;
+        }
+    }
+}
