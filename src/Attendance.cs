@@ -41,7 +41,7 @@ public class Attendance : MonoBehaviour
             }
             PlayerPrefs.DeleteKey("EVENT_100");
 
-            attendanceDayAry = GetComponentsInChildren<AttendanceDay>();
+            attendanceDayAry = GetComponentsInChildren<AttendanceDay>(true);
 
             for (int i = 0; i < cSingleton<GlobalManager>.instance.attendInfo.itemArray.Length; i++)
             {

@@ -55,15 +55,19 @@ public class DorrilioManager : MonoBehaviour
             RankingPanel.RankingLarge.SetActive(true);
             RequestRanking(RankingPanel.What_Active_RankingToggle());
         });
-        // Each ranking tab asks for its kind when it is switched on.
-        foreach (UIToggledObjects tab in new UIToggledObjects[] { RankingPanel.Ranking1, RankingPanel.Ranking2, RankingPanel.Ranking3 })
+        // Each ranking tab asks for its own kind when it is switched on. The kind is not read back
+        // from the tabs' shown objects: the tab's own UIToggledObjects may update them after this.
+        RankingKind[] kinds = { RankingKind.BEST_OWN_GOLD, RankingKind.BEST_WIN_GOLD, RankingKind.HOOLA_CNT };
+        UIToggledObjects[] tabs = { RankingPanel.Ranking1, RankingPanel.Ranking2, RankingPanel.Ranking3 };
+        for (int i = 0; i < tabs.Length; i++)
         {
-            UIToggle toggle = tab.GetComponent<UIToggle>();
+            UIToggle toggle = tabs[i].GetComponent<UIToggle>();
+            RankingKind kind = kinds[i];
             EventDelegate.Add(toggle.onChange, delegate ()
             {
                 if (toggle.value)
                 {
-                    RequestRanking(RankingPanel.What_Active_RankingToggle());
+                    RequestRanking(kind);
                 }
             });
         }

@@ -110,10 +110,7 @@ namespace Player
                     return Show();
                 case "click":
                     go = Resolve(rest, "UIButton", g => g.GetComponent<UIButton>() != null, out error);
-                    if (go != null)
-                    {
-                        go.GetComponent<UIButton>().OnClick();
-                    }
+                    Tap(go);
                     return error;
                 case "type":
                     space = rest.IndexOf(' ');
@@ -130,10 +127,7 @@ namespace Player
                     return error;
                 case "toggle":
                     go = Resolve(rest, "UIToggle", g => g.GetComponent<UIToggle>() != null, out error);
-                    if (go != null)
-                    {
-                        go.GetComponent<UIToggle>().OnClick();
-                    }
+                    Tap(go);
                     return error;
                 case "drag":
                     go = Resolve(rest, "UIDragDropItem", g => g.GetComponent<UIDragDropItem>() != null || g.GetComponent<UIDragObject>() != null, out error);
@@ -179,6 +173,23 @@ namespace Player
                     return "";
             }
             return "error: unknown command '" + verb + "'; commands: " + List + "\n";
+        }
+
+        // A tap reaches the object's button and its toggle alike, as NGUI's OnClick message does.
+        static void Tap(GameObject go)
+        {
+            if (go == null)
+            {
+                return;
+            }
+            if (go.GetComponent<UIButton>() != null)
+            {
+                go.GetComponent<UIButton>().OnClick();
+            }
+            if (go.GetComponent<UIToggle>() != null)
+            {
+                go.GetComponent<UIToggle>().OnClick();
+            }
         }
 
         // Runs frames until that much game time has passed.
@@ -229,11 +240,23 @@ namespace Player
         }
 
         // The active object that has what the command needs (named `what`) and whose path is PATH or
-        // ends in "/PATH"; a whole path wins over an ending. Else null, with a one-line error naming
+        // ends in "/PATH"; a whole path wins over an ending. PATH#N picks the N-th (from 1, in the
+        // order `show` lists them) of several such objects. Else null, with a one-line error naming
         // the candidates.
         static GameObject Resolve(string path, string what, Func<GameObject, bool> has, out string error)
         {
+            int pick;
+            int hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out pick) && pick > 0)
+            {
+                path = path.Substring(0, hash);
+            }
+            else
+            {
+                pick = 0;
+            }
             List<GameObject> candidates = new List<GameObject>();
+            List<GameObject> whole = new List<GameObject>();
             List<GameObject> found = new List<GameObject>();
             foreach (GameObject go in Engine.Objects())
             {
@@ -245,21 +268,21 @@ namespace Player
                 string full = Engine.PathOf(go);
                 if (full == path)
                 {
-                    error = "";
-                    return go;
+                    whole.Add(go);
                 }
-                if (path.Length > 0 && full.EndsWith("/" + path))
+                else if (path.Length > 0 && full.EndsWith("/" + path))
                 {
                     found.Add(go);
                 }
             }
-            if (found.Count == 1)
+            List<GameObject> fits = whole.Count > 0 ? whole : found;
+            if (pick > 0 ? fits.Count >= pick : whole.Count > 0 || found.Count == 1)
             {
                 error = "";
-                return found[0];
+                return fits[Math.Max(pick, 1) - 1];
             }
             List<string> names = (found.Count > 1 ? found : candidates).ConvertAll(Engine.PathOf);
-            error = "error: " + (found.Count > 1 ? "'" + path + "' is ambiguous: " : "no active " + what + " at '" + path + "'; there are: ")
+            error = "error: " + (found.Count > 1 ? "'" + path + "' is ambiguous (PATH#N picks the N-th): " : "no active " + what + " at '" + path + "'; there are: ")
                 + (names.Count == 0 ? "none" : string.Join(", ", names)) + "\n";
             return null;
         }
