@@ -1212,13 +1212,15 @@ public class InGameManager : MonoBehaviour
     void MoneyUpdate()
     {
         lbAllBettingMoney.text = Utility.GetMoneyString(cSingleton<GlobalManager>.instance.bettingMoney) + " 골드";
-        // Splits the pot evenly as each player's ante, using integer division. A pot of 1000 with
-        // 3 players takes 333 from each, and the remainder is never deducted. An empty playersDic
-        // makes this divide by zero.
-        long AnteMoney = cSingleton<GlobalManager>.instance.bettingMoney / cSingleton<GlobalManager>.instance.playersDic.Count;
+        // Splits the pot evenly as the ante of each player dealt in, using integer division. A pot
+        // of 1000 with 3 players takes 333 from each, and the remainder is never deducted. A player
+        // who sits waiting pays nothing.
+        long AnteMoney = cSingleton<GlobalManager>.instance.bettingMoney / cSingleton<GlobalManager>.instance.playersCardsDic.Count;
 
         foreach (KeyValuePair<PlayerPosition, SutdaPlayer> player in cSingleton<GlobalManager>.instance.playersDic)
         {
+            if (!cSingleton<GlobalManager>.instance.playersCardsDic.ContainsKey(player.Key))
+                continue;
             // Gold is deducted here on the client's side only, so the numbers shown match the pot
             // until the server sends afterGold values with later bets or the result.
             player.Value.gold -= AnteMoney;
@@ -1746,9 +1748,6 @@ public class InGameManager : MonoBehaviour
         {
             cSingleton<GlobalManager>.instance.isPause = true;
             cSingleton<GlobalManager>.instance.isSound = false;
-            // Going to the background fires the leave button's own click handler. This toggles the
-            // reservation, so a leave that was already reserved gets cancelled.
-            EventDelegate.Execute(btnLeaveRoom.onClick);
             RequestBackGround(true);
         }
         else if (!pause) // 게임이 background에서 돌아 왔을때

@@ -55,7 +55,8 @@ namespace GameServer
         public bool Informed;
         public HashSet<Seat> Known = new HashSet<Seat>();
 
-        // Leaving or moving when the hand ends; the room and mode a move goes to.
+        // Asked to leave or to move during a hand (a seat whose connection ended leaves when the
+        // hand is over); the room and mode a move goes to.
         public bool Leaving;
         public bool Moving;
         public RoomKind MoveKind;
@@ -325,7 +326,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A request to leave or move: carried out at once outside a hand, else when the hand is over.
+        /// A request to leave or move: carried out at once outside a hand. In a hand it is only
+        /// noted: the client asks again once the hand is over, unless its player has cancelled.
         /// </summary>
         public void Reserve(Seat seat, bool move)
         {
@@ -967,10 +969,11 @@ namespace GameServer
             };
         }
 
-        // After the pause: reserved leaves and moves are carried out, then the next hand.
+        // After the pause: the seats whose connection ended during the hand leave, then the next
+        // hand.
         void NextHand()
         {
-            foreach (Seat seat in Seats.Where(s => s.Leaving || s.Moving).ToList())
+            foreach (Seat seat in Seats.Where(s => s.Leaving && s.Session == null && !s.IsBot).ToList())
             {
                 server.Depart(seat);
             }

@@ -62,6 +62,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnAffordableStageJoinsItsRoomALockedOneIsRefusedAndAFailedRoomReturnsHere()
+        {
+            Commands game = Play.Start();
+            Play.SignIn(game, Play.Account(a => a.Gold = 150000000));
+            game.Run("click btnModeThree");
+
+            game.Run("click Stage4");
+            Play.Shown(game, "lbTitle: 골드 부족\n");
+            game.Run("click CommonPopup(Clone)/btnOk");
+            game.Run("click Stage3");
+            Play.Until(game, () => Play.Scene == "InGame");
+            lock (Play.Server.Gate)
+            {
+                Room room = Play.Server.Rooms[cSingleton<GlobalManager>.instance.user.roomId];
+                Assert.Equal((RoomKind.ROOM3, GameMode.NONE), (room.Kind, room.Mode));
+            }
+
+            // A room that is gone: its RoomInfo fails and the player is back in the lobby.
+            cSingleton<GlobalManager>.instance.user.roomId = 0;
+            SceneManager.LoadScene("InGame");
+            Play.Shown(game, "lbTitle: 입장 실패\n");
+            Assert.Equal("Lobby", Play.Scene);
+        }
+
+        [Fact]
         public void TheShopOpensOnTheTabOfEachButton()
         {
             Commands game = Play.Start();
