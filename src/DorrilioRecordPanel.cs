@@ -25,8 +25,11 @@ public class DorrilioRecordPanel : MonoBehaviour
     /// <param name="userscore"></param>
     public void RecordInit(SimpleScore[] userscore)
     {
-        // A new card is created on every call and old ones are never destroyed, so calling this
-        // repeatedly adds duplicate cards.
+        // The cards of an earlier opening go first, so each opening lists every hand once.
+        for (int i = RecordDatabox.childCount - 1; i >= 0; i--)
+        {
+            DestroyImmediate(RecordDatabox.GetChild(i).gameObject);
+        }
         for(int i = 0; i < userscore.Length; i++)
         {
             GameObject go = Instantiate(RecordData, RecordDatabox);

@@ -106,6 +106,12 @@ namespace Game.Tests
             Assert.Contains("RecordData(Clone)/playtimeLable: 2025.3.5\\n[FCBD36FF]14시5분9초[-]\n", shown);
             Assert.Contains("RecordData(Clone)/recordPlayer0: 상대\n", shown);
             Assert.Contains("RecordData(Clone)/MyNickLabel: " + account.Nickname + "\n", shown);
+
+            // Opened again, it lists the hand once.
+            GameObject first = GameObject.Find("RecordData(Clone)");
+            game.Run("click btnRecord");
+            Play.Until(game, () => first == null);
+            Assert.Single(Engine.Objects().FindAll(o => o.name == "RecordData(Clone)"));
         }
 
         [Fact]
