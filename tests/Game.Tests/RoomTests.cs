@@ -27,7 +27,8 @@ namespace Game.Tests
             Assert.Contains("label " + Seat0 + "inGamePlayer/money: 100만\n", shown);
             Assert.Contains("label " + Seat1 + "inGamePlayer/name: 철수\n", shown);
             Assert.Contains("label InGameManager/lbRoomKind: 1만 골드 방\n", shown);
-            Assert.True(Table.SeatOf(Table.Me, s => s.Ready));
+            // ReadyForGame reaches the server.
+            Play.Until(game, () => Table.SeatOf(Table.Me, s => s.Ready));
 
             Guest guest = new Guest(GameMode.NONE);
             Play.Shown(game, "label InGameManager/slots/Slot2/inGamePlayer/name: " + guest.Account.Nickname + "\n");
