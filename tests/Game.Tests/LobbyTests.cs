@@ -44,7 +44,12 @@ namespace Game.Tests
             Play.SignIn(game, Play.Account(a => a.Gold = 150000000));
             LobbyManager lobby = Play.Lobby;
 
-            game.Run("click btnModeThree");
+            using (GameLog log = new GameLog())
+            {
+                game.Run("click btnModeThree");
+                // DorrilioManager asks the rooms' populations, which nothing shows: the reply is logged.
+                Play.Until(game, () => log.Text.Contains("<RoomPlayerCountResponse>"));
+            }
             string shown = game.Run("show");
             Assert.Contains("sprite LobbyManager/btnModeThree: 3_1\n", shown);
             Assert.Contains("sprite LobbyManager/btnModeGodori: godori_2\n", shown);
