@@ -232,8 +232,8 @@ public static class Genealogy_Godori
                 }
             }
         }
-        // Later 봉 matches overwrite earlier ones, so when several three-card sets are present the
-        // last one tested wins, not the highest ranked.
+        // When several three-card sets are present, each claims its cards and the highest ranked
+        // counts.
         int val = 0;
         //GD 광봉
         if (FindCardToBool(cards, 1, 1) && FindCardToBool(cards, 3, 1) && FindCardToBool(cards, 8, 1))
@@ -246,7 +246,7 @@ public static class Genealogy_Godori
         //GD 고도리 고도리
         if (FindCardToBool(cards, 2, 1) && FindCardToBool(cards,4,1) && FindCardToBool(cards,8,2))
         {
-            val = GetNameToScore("고도리봉");
+            val = Math.Max(val, GetNameToScore("고도리봉"));
             RemoveCard(cards, 2, 1);
             RemoveCard(cards, 4, 1);
             RemoveCard(cards, 8, 2);
@@ -254,7 +254,7 @@ public static class Genealogy_Godori
         //GD 청단 청단
         if (FindCardToBool(cards, 6, 2) && FindCardToBool(cards, 9, 2) && FindCardToBool(cards, 10, 2))
         {
-            val = GetNameToScore("청단봉");
+            val = Math.Max(val, GetNameToScore("청단봉"));
             RemoveCard(cards, 6, 2);
             RemoveCard(cards, 9, 2);
             RemoveCard(cards, 10, 2);
@@ -262,7 +262,7 @@ public static class Genealogy_Godori
         //GD 초단 초단
         if (FindCardToBool(cards, 4, 2) && FindCardToBool(cards, 5, 2) && FindCardToBool(cards, 7, 2))
         {
-            val = GetNameToScore("초단봉");
+            val = Math.Max(val, GetNameToScore("초단봉"));
             RemoveCard(cards, 4, 2);
             RemoveCard(cards, 5, 2);
             RemoveCard(cards, 7, 2);
@@ -270,7 +270,7 @@ public static class Genealogy_Godori
         //GD 홍단 홍단
         if (FindCardToBool(cards, 1, 2) && FindCardToBool(cards, 2, 2) && FindCardToBool(cards, 3, 2))
         {
-            val = GetNameToScore("홍단봉");
+            val = Math.Max(val, GetNameToScore("홍단봉"));
             RemoveCard(cards, 1, 2);
             RemoveCard(cards, 2, 2);
             RemoveCard(cards, 3, 2);

@@ -113,8 +113,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ASetWithAPairIsItsHouseFifteenAboveTheSetAndTwoPairsAreNamedByTheHigher()
+        public void ASetWithAPairIsItsHouseFifteenAboveTheSetAndTwoSetsOrTwoPairsAreNamedByTheHigher()
         {
+            Assert.Equal("광봉", Name(Score("1_1 3_1 8_1 1_2 2_2 3_2")));
+            Assert.Equal("고도리봉", Name(Score("2_1 4_1 8_2 6_2 9_2 10_2")));
             foreach (string[] setAndPair in new[] { new[] { "1_1 3_1 8_1", "광봉", "광집" }, new[] { "2_1 4_1 8_2", "고도리봉", "고도리집" }, new[] { "7_1 7_2 7_3", "7봉", "7집" } })
             {
                 Assert.Equal(setAndPair[1], Name(Score(setAndPair[0] + " 12_4")));
@@ -140,7 +142,6 @@ namespace Game.Tests
 
         static int Score(string hand)
         {
-            Genealogy.Init();
             Genealogy_Godori.Init();
             return Genealogy_Godori.GetValueGenealogy(hand.Split(' ').Select(Table.Card).ToList());
         }
