@@ -10,59 +10,71 @@ public static class Genealogy
 {
     public static List<GenealogyData> listGenealogy = new List<GenealogyData>();
     #region Init
+    /// <summary>
+    /// Builds the table for the events in force (GlobalManager.inGameEventDict); calling it again
+    /// rebuilds it.
+    /// </summary>
     public static void Init()
     {
-        // Guard makes Init idempotent; a second call would otherwise append a duplicate set of
-        // ranks.
-        if (listGenealogy.Count != 0)
-        {
-            return;
-        }
-        // Scores count down from 37 in list order, so index 0 is the strongest rank and 망통 scores
+        Init(cSingleton<GlobalManager>.instance.inGameEventDict.ContainsKey(GameEventKind.JANGSA));
+    }
+    /// <summary>
+    /// Builds the table afresh; under the JANGSA event it holds 장사 (4·10) between 장삥 and 세륙.
+    /// The new table replaces the old one whole, so a reader never sees it half built.
+    /// </summary>
+    public static void Init(bool jangsa)
+    {
+        List<GenealogyData> list = new List<GenealogyData>();
+        // Scores count down from 37 (38 with 장사) in list order, so index 0 is the strongest rank and 망통 scores
         // 1. The three-card sets rank above every pair, as 봉 does in Genealogy_Godori. A special hand sits just above the strongest hand it beats (암행어사 above 1·8광땡,
         // 땡잡이 above 9땡); 구사 and 멍텅구리구사 sit just above the strongest hand against which
         // they still call a rematch (알리, 9땡).
         // The ranks shared with Genealogy_Godori keep that table's sprite keys and voice numbers,
-        // since both modes index the same art and voice clips; the special hands take keys and
-        // voice numbers (22, 27-29) that Genealogy_Godori leaves unused.
-        int gn = 37;
-        listGenealogy.Add(new GenealogyData(gn--, "광봉", "score_65") { soundKey = 60 });
-        listGenealogy.Add(new GenealogyData(gn--, "고도리봉", "score_64") { soundKey = 59 });
-        listGenealogy.Add(new GenealogyData(gn--, "청단봉", "score_63") { soundKey = 58 });
-        listGenealogy.Add(new GenealogyData(gn--, "초단봉", "score_62") { soundKey = 57 });
-        listGenealogy.Add(new GenealogyData(gn--, "홍단봉", "score_61") { soundKey = 56 });
-        listGenealogy.Add(new GenealogyData(gn--, "3·8광땡", "score_29") { soundKey = 35 });
-        listGenealogy.Add(new GenealogyData(gn--, "암행어사", "score_30") { soundKey = 27 });
-        listGenealogy.Add(new GenealogyData(gn--, "1·8광땡", "score_28") { soundKey = 34 });
-        listGenealogy.Add(new GenealogyData(gn--, "1·3광땡", "score_27") { soundKey = 26 });
-        listGenealogy.Add(new GenealogyData(gn--, "장땡", "score_26") { soundKey = 25 });
-        listGenealogy.Add(new GenealogyData(gn--, "멍텅구리구사", "score_31") { soundKey = 28 });
-        listGenealogy.Add(new GenealogyData(gn--, "땡잡이", "score_25") { soundKey = 22 });
-        listGenealogy.Add(new GenealogyData(gn--, "9땡", "score_24") { soundKey = 24 });
-        listGenealogy.Add(new GenealogyData(gn--, "8땡", "score_23") { soundKey = 23 });
-        listGenealogy.Add(new GenealogyData(gn--, "7땡", "score_22") { soundKey = 21 });
-        listGenealogy.Add(new GenealogyData(gn--, "6땡", "score_21") { soundKey = 20 });
-        listGenealogy.Add(new GenealogyData(gn--, "5땡", "score_20") { soundKey = 19 });
-        listGenealogy.Add(new GenealogyData(gn--, "4땡", "score_19") { soundKey = 18 });
-        listGenealogy.Add(new GenealogyData(gn--, "3땡", "score_18") { soundKey = 17 });
-        listGenealogy.Add(new GenealogyData(gn--, "2땡", "score_17") { soundKey = 16 });
-        listGenealogy.Add(new GenealogyData(gn--, "1땡", "score_16") { soundKey = 15 });
-        listGenealogy.Add(new GenealogyData(gn--, "구사", "score_32") { soundKey = 29 });
-        listGenealogy.Add(new GenealogyData(gn--, "알리", "score_15") { soundKey = 14 });
-        listGenealogy.Add(new GenealogyData(gn--, "독사", "score_14") { soundKey = 13 });
-        listGenealogy.Add(new GenealogyData(gn--, "구삥", "score_13") { soundKey = 12 });
-        listGenealogy.Add(new GenealogyData(gn--, "장삥", "score_12") { soundKey = 11 });
-        listGenealogy.Add(new GenealogyData(gn--, "세륙", "score_11") { soundKey = 10 });
-        listGenealogy.Add(new GenealogyData(gn--, "갑오", "score_10") { soundKey = 9 });
-        listGenealogy.Add(new GenealogyData(gn--, "8끗", "score_9") { soundKey = 8 });
-        listGenealogy.Add(new GenealogyData(gn--, "7끗", "score_8") { soundKey = 7 });
-        listGenealogy.Add(new GenealogyData(gn--, "6끗", "score_7") { soundKey = 6 });
-        listGenealogy.Add(new GenealogyData(gn--, "5끗", "score_6") { soundKey = 5 });
-        listGenealogy.Add(new GenealogyData(gn--, "4끗", "score_5") { soundKey = 4 });
-        listGenealogy.Add(new GenealogyData(gn--, "3끗", "score_4") { soundKey = 3 });
-        listGenealogy.Add(new GenealogyData(gn--, "2끗", "score_3") { soundKey = 2 });
-        listGenealogy.Add(new GenealogyData(gn--, "1끗", "score_2") { soundKey = 1 });
-        listGenealogy.Add(new GenealogyData(gn--, "망통", "score_1") { soundKey = 0 });
+        // since both modes index the same art and voice clips; the special hands and 장사 take keys
+        // and voice numbers (22, 27-30) that Genealogy_Godori leaves unused.
+        int gn = jangsa ? 38 : 37;
+        list.Add(new GenealogyData(gn--, "광봉", "score_65") { soundKey = 60 });
+        list.Add(new GenealogyData(gn--, "고도리봉", "score_64") { soundKey = 59 });
+        list.Add(new GenealogyData(gn--, "청단봉", "score_63") { soundKey = 58 });
+        list.Add(new GenealogyData(gn--, "초단봉", "score_62") { soundKey = 57 });
+        list.Add(new GenealogyData(gn--, "홍단봉", "score_61") { soundKey = 56 });
+        list.Add(new GenealogyData(gn--, "3·8광땡", "score_29") { soundKey = 35 });
+        list.Add(new GenealogyData(gn--, "암행어사", "score_30") { soundKey = 27 });
+        list.Add(new GenealogyData(gn--, "1·8광땡", "score_28") { soundKey = 34 });
+        list.Add(new GenealogyData(gn--, "1·3광땡", "score_27") { soundKey = 26 });
+        list.Add(new GenealogyData(gn--, "장땡", "score_26") { soundKey = 25 });
+        list.Add(new GenealogyData(gn--, "멍텅구리구사", "score_31") { soundKey = 28 });
+        list.Add(new GenealogyData(gn--, "땡잡이", "score_25") { soundKey = 22 });
+        list.Add(new GenealogyData(gn--, "9땡", "score_24") { soundKey = 24 });
+        list.Add(new GenealogyData(gn--, "8땡", "score_23") { soundKey = 23 });
+        list.Add(new GenealogyData(gn--, "7땡", "score_22") { soundKey = 21 });
+        list.Add(new GenealogyData(gn--, "6땡", "score_21") { soundKey = 20 });
+        list.Add(new GenealogyData(gn--, "5땡", "score_20") { soundKey = 19 });
+        list.Add(new GenealogyData(gn--, "4땡", "score_19") { soundKey = 18 });
+        list.Add(new GenealogyData(gn--, "3땡", "score_18") { soundKey = 17 });
+        list.Add(new GenealogyData(gn--, "2땡", "score_17") { soundKey = 16 });
+        list.Add(new GenealogyData(gn--, "1땡", "score_16") { soundKey = 15 });
+        list.Add(new GenealogyData(gn--, "구사", "score_32") { soundKey = 29 });
+        list.Add(new GenealogyData(gn--, "알리", "score_15") { soundKey = 14 });
+        list.Add(new GenealogyData(gn--, "독사", "score_14") { soundKey = 13 });
+        list.Add(new GenealogyData(gn--, "구삥", "score_13") { soundKey = 12 });
+        list.Add(new GenealogyData(gn--, "장삥", "score_12") { soundKey = 11 });
+        if (jangsa)
+        {
+            list.Add(new GenealogyData(gn--, "장사", "score_33") { soundKey = 30 });
+        }
+        list.Add(new GenealogyData(gn--, "세륙", "score_11") { soundKey = 10 });
+        list.Add(new GenealogyData(gn--, "갑오", "score_10") { soundKey = 9 });
+        list.Add(new GenealogyData(gn--, "8끗", "score_9") { soundKey = 8 });
+        list.Add(new GenealogyData(gn--, "7끗", "score_8") { soundKey = 7 });
+        list.Add(new GenealogyData(gn--, "6끗", "score_7") { soundKey = 6 });
+        list.Add(new GenealogyData(gn--, "5끗", "score_6") { soundKey = 5 });
+        list.Add(new GenealogyData(gn--, "4끗", "score_5") { soundKey = 4 });
+        list.Add(new GenealogyData(gn--, "3끗", "score_4") { soundKey = 3 });
+        list.Add(new GenealogyData(gn--, "2끗", "score_3") { soundKey = 2 });
+        list.Add(new GenealogyData(gn--, "1끗", "score_2") { soundKey = 1 });
+        list.Add(new GenealogyData(gn--, "망통", "score_1") { soundKey = 0 });
+        listGenealogy = list;
     }
     private static int GetNameToScore(string name)
     {
@@ -146,6 +158,10 @@ public static class Genealogy
         if (a.month == 1 && b.month == 10)
         {
             return GetNameToScore("장삥");
+        }
+        if (a.month == 4 && b.month == 10 && listGenealogy.Exists(x => x.name == "장사"))
+        {
+            return GetNameToScore("장사");
         }
         if (a.month == 4 && b.month == 6)
         {

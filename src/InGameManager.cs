@@ -1592,14 +1592,14 @@ public class InGameManager : MonoBehaviour
             switch (response.result)
             {
                 case OperationResult.SUCCESS:
-                    // The chips animate only for a player who agreed to join. Everyone in the
-                    // response is still revived and has their gold refreshed.
+                    // Only a player who agreed to join gets the chips and is revived; a seat that
+                    // declined stays out of the rematch. Everyone has their gold refreshed.
                     if (response.agreement)
                     {
                         Debug.Log("halfBettingMoney : " + cSingleton<GlobalManager>.instance.halfBettingMoney);
                         effectManager.MoneyGo(cSingleton<GlobalManager>.instance.halfBettingMoney, inGameUserSlots[GetClientSlot(response.pos)].moneyStartPos.transform.position);
+                        inGameUserSlots[GetClientSlot(response.pos)].Revival();
                     }
-                    inGameUserSlots[GetClientSlot(response.pos)].Revival();
                     inGameUserSlots[GetClientSlot(response.pos)].GoldUpdate(response.afterGold);
                     // On both success and failure the pot is refreshed from totalBet with a call
                     // cost of 0, so the display follows the server even when joining fails.
@@ -1748,6 +1748,9 @@ public class InGameManager : MonoBehaviour
         {
             cSingleton<GlobalManager>.instance.isPause = true;
             cSingleton<GlobalManager>.instance.isSound = false;
+            // Going to the background reserves leaving the room, unless a leave is already reserved.
+            if (!cSingleton<GlobalManager>.instance.isLeaveRoom)
+                EventDelegate.Execute(btnLeaveRoom.onClick);
             RequestBackGround(true);
         }
         else if (!pause) // 게임이 background에서 돌아 왔을때
@@ -1771,7 +1774,7 @@ public class InGameManager : MonoBehaviour
 
     void OnReceiveBackgroundResponse(Dictionary<byte, object> parameters)
     {
-        RoomInfoResponse response = RoomInfoResponseParameters.GetResponse(parameters);
+        ReportBackgroundResponse response = ReportBackgroundResponseParameters.GetResponse(parameters);
         Debug.Log(response.ToString());
 
         ReceiveManager.VoidDelegate voidAction = delegate ()

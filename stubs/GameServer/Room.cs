@@ -465,6 +465,8 @@ namespace GameServer
             Pot = 0;
             DateTime now = DateTime.Now;
             events = ServerData.Events.Where(e => e.startTime <= now && now <= e.endTime).ToDictionary(e => e.kind, e => 1);
+            // The hands are ranked with the table that the clients build for these events.
+            Genealogy.Init(events.ContainsKey(GameEventKind.JANGSA));
             foreach (Seat seat in players)
             {
                 seat.InHand = true;
@@ -822,6 +824,12 @@ namespace GameServer
                     foreach (Seat seat in Live.Where(s => s.Choice == null))
                     {
                         seat.Choice = Best(seat.Cards);
+                        // The seat's client closes its choice on the reply for its seat.
+                        if (seat.Session != null)
+                        {
+                            SelectGenealogyResponse chosen = new SelectGenealogyResponse { result = OperationResult.SUCCESS, message = ErrorMessage.NONE, pos = seat.Pos };
+                            server.Send(seat.Session, OperationCode.SelectGenealogy, SelectGenealogyResponseParameters.GetParameters(chosen));
+                        }
                     }
                     Showdown();
                 });
@@ -882,8 +890,9 @@ namespace GameServer
             Pay(live.OrderByDescending(s => scores[s]).ThenBy(s => ((int)s.Pos - (int)FirstPos + 5) % 5).ToList(), scores, shown);
         }
 
-        // The pot, in side pots: each live seat in order of its hand takes from every seat at most
-        // what it put in itself; what nobody could claim goes to the best hand.
+        // The pot, in side pots: each live seat in order of its hand takes what is left, from every
+        // seat at most what it put in itself when it is all-in; what nobody could claim goes to the
+        // best hand.
         void Pay(List<Seat> ranked, Dictionary<Seat, int> scores, bool shown)
         {
             List<Seat> hand = Seats.Where(s => s.InHand).OrderBy(s => s.Pos).ToList();
@@ -893,7 +902,7 @@ namespace GameServer
             {
                 foreach (Seat seat in hand)
                 {
-                    long take = Math.Min(left[seat], winner.Put);
+                    long take = winner.Gold == 0 ? Math.Min(left[seat], winner.Put) : left[seat];
                     left[seat] -= take;
                     won[winner] += take;
                 }
@@ -997,17 +1006,20 @@ namespace GameServer
             {
                 seat.Offered = seat.Dead && !seat.Auto;
             }
+            // With no seat to wait for, no time limit: the clients open no popup, and the rematch
+            // starts after the tie effect, a Step's time.
+            bool offered = hand.Any(s => s.Offered);
             EndSutdaGameResponse response = new EndSutdaGameResponse
             {
                 scoreInfoDict = hand.ToDictionary(s => s.Pos, s => Result(s, -s.Put, true, scores)),
                 firstPos = From(FirstPos).First(s => s.Live).Pos,
                 rematch = state,
-                rematchTimeLimit = server.Times.Rematch,
+                rematchTimeLimit = offered ? server.Times.Rematch : 0f,
                 halfTotalBet = half,
             };
             Broadcast(OperationCode.EndSutdaGame, EndSutdaGameResponseParameters.GetParameters(response));
             // The client opens its popup after the tie effect, a Step's time.
-            double wait = hand.Any(s => s.Offered) ? server.Times.Step + server.Times.Rematch + server.Times.Grace : server.Times.Step;
+            double wait = offered ? server.Times.Step + server.Times.Rematch + server.Times.Grace : server.Times.Step;
             Schedule(wait, StartRematch);
         }
 

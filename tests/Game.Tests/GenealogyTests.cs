@@ -12,7 +12,7 @@ namespace Game.Tests
 
         static int Pair(int m1, int p1, int m2, int p2)
         {
-            Genealogy.Init();
+            Genealogy.Init(false);
             return Genealogy.GetValueGenealogy(C(m1, p1), C(m2, p2));
         }
 
@@ -24,9 +24,9 @@ namespace Game.Tests
         [Fact]
         public void RankFamiliesRunFromBrightPairsDownToMangtong()
         {
-            Genealogy.Init();
+            Genealogy.Init(false);
             int count = Genealogy.listGenealogy.Count;
-            Genealogy.Init();
+            Genealogy.Init(false);
             Assert.Equal(count, Genealogy.listGenealogy.Count);
 
             // Strongest first: 광땡, 땡, 알리 .. 세륙, 끗, 망통; order of the cards does not matter.
@@ -42,8 +42,13 @@ namespace Game.Tests
             }
             Assert.Equal("망통", Name(descending[descending.Length - 1]));
 
-            // A 광땡 needs both 광; 1·3 with a 띠 is only 4끗.
+            // A 광땡 needs both 광; 1·3 with a 띠 is only 4끗, and so is 4·10 but under the JANGSA event.
             Assert.Equal("4끗", Name(Pair(1, 2, 3, 1)));
+            Assert.Equal("4끗", Name(Pair(4, 1, 10, 2)));
+            Genealogy.Init(true);
+            int jangsa = Genealogy.GetValueGenealogy(C(10, 2), C(4, 1));
+            Assert.Equal("장사", Name(jangsa));
+            Assert.Equal(new[] { "장삥", "세륙" }, new[] { Name(jangsa + 1), Name(jangsa - 1) });
         }
 
         [Fact]
@@ -61,7 +66,7 @@ namespace Game.Tests
         [Fact]
         public void ThreeCardsMakeASetAboveTheirBestPairElseRankAsTheirBestPair()
         {
-            Genealogy.Init();
+            Genealogy.Init(false);
             // 광 of 1, 3 and 8: the set beats its own best pair, 3·8광땡.
             List<SutdaCard> set = new List<SutdaCard>() { C(8, 1), C(1, 1), C(3, 1) };
             Assert.Equal("광봉", Name(Genealogy.GetValueTreeGenealogy(set)));
@@ -79,7 +84,7 @@ namespace Game.Tests
         [Fact]
         public void GodoriSharesTheBadgeAndVoiceOfTheThreeCardRanks()
         {
-            Genealogy.Init();
+            Genealogy.Init(false);
             Genealogy_Godori.Init();
             List<SutdaCard> hand = new List<SutdaCard>() { C(10, 1), C(2, 2), C(10, 2), C(5, 1), C(6, 2) };
             int score = Genealogy_Godori.GetValueGenealogy(hand);

@@ -135,9 +135,7 @@ namespace Game.Tests
         {
             // I show 2_2 and keep 1_1; the third card is 8_1.
             Commands game = Table.Seat(GameMode.NONE, deck: "2_2 5_1 1_1 6_1 8_1 7_1");
-            Table.Tap(game, "firstOpenSelect/card0");
-            Table.Tap(game, "Betting/CHECK");
-            Table.Tap(game, "Betting/CHECK");
+            CheckToTheChoice(game);
 
             string shown = Play.Shown(game, "button InGameManager/selectGenealogy/Pair2\n");
             string pair = "InGameManager/selectGenealogy/Pair";
@@ -161,9 +159,7 @@ namespace Game.Tests
         {
             // My 1_2 2_2 3_2 make 홍단봉, which I can only take whole; the bot has 9땡.
             Commands game = Table.Seat(GameMode.NONE, deck: "1_2 9_1 2_2 9_2 3_2 5_1");
-            Table.Tap(game, "firstOpenSelect/card0");
-            Table.Tap(game, "Betting/CHECK");
-            Table.Tap(game, "Betting/CHECK");
+            CheckToTheChoice(game);
             Assert.DoesNotContain("selectGenealogy/Pair", Play.Shown(game, "button InGameManager/selectGenealogy/Three\n"));
             game.Run("click Three");
 
@@ -192,8 +188,9 @@ namespace Game.Tests
         [Fact]
         public void AfterATieISitOutTheRematchOffersMeABuyInOfHalfThePotAndDealsItWhenIJoin()
         {
-            // I fold; the bot's 2·7 and the other's 3·6 are both 갑오.
-            Commands game = Table.Seat(GameMode.NONE, deck: "1_1 2_1 3_1 4_2 7_1 6_1 10_1 10_2", others: Table.Other());
+            // I fold; with their third cards the bot's 1·7 and the other's 2·6 are both 8끗. The
+            // rematch deals the first two cards again: the bot's 8끗 beats my 7끗 and the other's.
+            Commands game = Table.Seat(GameMode.NONE, deck: RematchDeck, others: Table.Other());
             Table.Tap(game, "firstOpenSelect/card0");
             Table.Tap(game, "Betting/DIE");
 
@@ -207,9 +204,82 @@ namespace Game.Tests
 
             shown = Play.Shown(game, "label InGameManager/lbAllBettingMoney: 4만 5000 골드\n");
             Assert.Contains("label " + Seat0 + "inGamePlayer/money: 97만 5000\n", shown);
-            Play.Shown(game, "sprite " + Seat0 + "cards/card1: 1_1\n");
+            Play.Shown(game, "sprite " + Seat0 + "cards/card1: 3_2\n");
             Assert.False(popup.gameObject.activeSelf);
             Assert.False(Table.Manager.inGameUserSlots[0].inGamePlayer.isDie);
+
+            // The bot, who put in only the ante, takes the whole pot.
+            Table.Tap(game, "Betting/CHECK");
+            shown = Play.Shown(game, "label InGameManager/gameResult/lbWinner: 철수 승리\n");
+            Assert.Contains("label InGameManager/gameResult/lbResult0: " + Table.Me.Nickname + "  7끗  -25,000 골드\n", shown);
+            Assert.Contains("label InGameManager/gameResult/lbResult1: 철수  8끗  +35,000 골드\n", shown);
+            Assert.Contains("  7끗  -10,000 골드\n", shown);
+        }
+
+        [Fact]
+        public void ADeclinedBuyInLeavesMeOutOfTheRematchAndItsResultShows()
+        {
+            // Dealt to the two of them, the rematch gives the other 1·4, 독사.
+            Account other = Table.Other();
+            Commands game = Table.Seat(GameMode.NONE, deck: RematchDeck, others: other);
+            Table.Tap(game, "firstOpenSelect/card0");
+            Table.Tap(game, "Betting/DIE");
+            RematchPopup popup = Table.Manager.rematchPopup;
+            Play.Until(game, () => popup.gameObject.activeSelf && popup.rematchObj.activeSelf);
+            game.Run("click btnCancel");
+
+            string shown = Play.Shown(game, "label InGameManager/gameResult/lbWinner: " + other.Nickname + " 승리\n");
+            Assert.Contains(other.Nickname + "  독사  +20,000 골드\n", shown);
+            Assert.Contains("label InGameManager/slots/Slot2/inGamePlayer/money: 102만\n", shown);
+            Assert.True(Table.Manager.inGameUserSlots[0].inGamePlayer.isDie);
+            // The next hand deals me in.
+            Play.Shown(game, "sprite InGameManager/firstOpenSelect/card0: 3_2\n");
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ATieWithNobodyToBuyInDealsTheRematchWithoutAPopup()
+        {
+            // My 2·7 and the bot's 3·6 are both 갑오, with the third cards too.
+            Commands game = Table.Seat(GameMode.NONE, deck: "2_1 3_1 7_1 6_1 10_1 10_2");
+            CheckToTheChoice(game);
+            Table.Tap(game, "selectGenealogy/Pair2");
+
+            RematchPopup popup = Table.Manager.rematchPopup;
+            bool opened = false;
+            // The rematch deals the first two cards again, then its betting.
+            Play.Until(game, () => (opened |= popup.gameObject.activeSelf) | Buttons(game.Run("show")).Length > 0);
+            Assert.Equal(RematchState.TIE, Table.Global.rematch);
+            game.Run("wait 3");
+            Assert.False(opened || popup.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void WhenIChooseNoHandInTimeTheServersChoiceClosesTheChooser()
+        {
+            Commands game = Table.Seat(GameMode.NONE, times: t => t.SelectGenealogy = 1);
+            CheckToTheChoice(game);
+
+            Play.Shown(game, "button InGameManager/selectGenealogy/Pair0\n");
+            Play.Until(game, () => !Table.Manager.selectGenealogy.gameObject.activeSelf);
+            Assert.DoesNotContain("selectGenealogy", Play.Shown(game, "lbWinner"));
+        }
+
+        [Fact]
+        public void UnderTheJangsaEventTheRankTableHoldsJangsaAndFourTenIsOfferedAsIt()
+        {
+            Commands game = Table.Seat(GameMode.NONE, deck: "4_1 5_1 10_1 6_1 2_2 7_1");
+            Table.Tap(game, "firstOpenSelect/card0");
+            Assert.Contains("label InGameManager/genealogyView/uiGrid/Rank(Clone): 27. 장사\n", game.Run("show"));
+            Table.Tap(game, "Betting/CHECK");
+            Table.Tap(game, "Betting/CHECK");
+
+            string shown = Play.Shown(game, "button InGameManager/selectGenealogy/Pair2\n");
+            Assert.Contains("sprite InGameManager/selectGenealogy/Pair2/card1: 10_1\n", shown);
+            Assert.Contains("sprite InGameManager/selectGenealogy/Pair2/card2: 4_1\n", shown);
+            Assert.Contains("sprite InGameManager/selectGenealogy/Pair2/EffectGenealogy(Clone)/sprite: score_33\n", shown);
+            game.Run("click Pair2");
+            Play.Shown(game, "label InGameManager/gameResult/lbResult0: " + Table.Me.Nickname + "  장사  ");
         }
 
         [Fact]
@@ -219,8 +289,9 @@ namespace Game.Tests
             Table.Tap(game, "firstOpenSelect/card0");
             GenealogyView view = Table.Manager.genealogyView;
 
+            // The server's JANGSA event puts 장사 above 세륙 in the table.
             Play.Shown(game, "label InGameManager/effectManager/Rank0/label: 4끗\n");
-            Assert.Equal("33. 4끗", view.previousGenealogy.text);
+            Assert.Equal("34. 4끗", view.previousGenealogy.text);
             Assert.Equal(new Color(1f, 195f / 255f, 0f), view.previousGenealogy.color);
             // The third card, ended by my bet instead of the drag: 1·9 is 구삥.
             Table.Tap(game, "Betting/CHECK");
@@ -282,7 +353,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GoingToTheBackgroundIsReportedAndComingBackLeavesMySeatAsItWas()
+        public void GoingToTheBackgroundIsReportedAndReservesLeavingTheRoomAfterTheHand()
         {
             Commands game = Table.Seat(GameMode.NONE);
             Play.Until(game, () => Table.Manager.firstOpenSelect.gameObject.activeSelf);
@@ -291,12 +362,17 @@ namespace Game.Tests
             {
                 game.Run("pause");
                 Play.Until(game, () => log.Text.Contains("백그라운드 응답 성공"));
+                Assert.Contains("<ReportBackgroundResponse>", log.Text);
+                Assert.Contains("sprite InGameManager/btnLeaveRoom: bt_roomout_2\n", game.Run("show"));
+                Play.Until(game, () => Table.SeatOf(Table.Me, s => s.Leaving));
+                // Going again keeps the leave reserved.
                 game.Run("resume");
-                Play.Until(game, () => log.Text.Split("SendOperation() : ReportBackground, True").Length == 3);
-                Assert.DoesNotContain("LeaveRoom", log.Text);
+                game.Run("pause");
+                Play.Until(game, () => log.Text.Split("SendOperation() : ReportBackground, True").Length == 4);
             }
-            Assert.False(Table.Global.isLeaveRoom);
-            Table.Tap(game, "Betting/CHECK");
+            Assert.True(Table.Global.isLeaveRoom);
+            Fold(game);
+            Play.Until(game, () => Play.Scene == "Lobby");
         }
 
         [Fact]
@@ -422,11 +498,22 @@ namespace Game.Tests
             Assert.True(popup.bgBlack.activeSelf);
         }
 
+        // Me, the bot and another: the first two cards each, then the bot's and the other's third.
+        const string RematchDeck = "3_2 1_1 2_1 4_2 7_1 5_1 5_2 6_1";
+
         // I fold on my turn, after showing my first card.
         static void Fold(Commands game)
         {
             Table.Tap(game, "firstOpenSelect/card0");
             Table.Tap(game, "Betting/DIE");
+        }
+
+        // I show my first card and check in both rounds, up to the choice of my hand.
+        static void CheckToTheChoice(Commands game)
+        {
+            Table.Tap(game, "firstOpenSelect/card0");
+            Table.Tap(game, "Betting/CHECK");
+            Table.Tap(game, "Betting/CHECK");
         }
 
         // The betting buttons that show, in the scene's order.
