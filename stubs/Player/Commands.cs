@@ -175,10 +175,11 @@ namespace Player
             return "error: unknown command '" + verb + "'; commands: " + List + "\n";
         }
 
-        // A tap reaches the object's button and its toggle alike, as NGUI's OnClick message does.
+        // A tap reaches the object's button and its toggle alike, as NGUI's OnClick message does,
+        // unless an object lying over it takes the tap.
         static void Tap(GameObject go)
         {
-            if (go == null)
+            if (go == null || Scenes.Covered(go))
             {
                 return;
             }

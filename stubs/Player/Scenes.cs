@@ -1,12 +1,26 @@
 // Part of the Unity player stand-in: the scene table, what the game's scene and prefab assets would
 // hold and the code reads (DESIGN.md "The Player"). Each scene is one method that makes the scene's
 // root objects; every field left unset gets the engine's blank placeholder.
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace Player
 {
     public static partial class Scenes
     {
+        // What lies over what in the scenes' layout: while the object over a button is active, it
+        // takes the button's taps.
+        static readonly ConditionalWeakTable<GameObject, GameObject> covers = new ConditionalWeakTable<GameObject, GameObject>();
+
+        /// <summary>
+        /// True while an object that lies over go in its scene is active: a tap does not reach go.
+        /// </summary>
+        public static bool Covered(GameObject go)
+        {
+            GameObject cover;
+            return covers.TryGetValue(go, out cover) && cover != null && cover.activeInHierarchy;
+        }
+
         /// <summary>
         /// Registers every scene, in build order.
         /// </summary>

@@ -98,6 +98,8 @@ namespace Player
             // hides it.
             TermPanel term = new GameObject("TermPanel").AddComponent<TermPanel>();
             term.Term = term.gameObject;
+            // The shadow lies over the OK button.
+            covers.Add(term.OkButton.gameObject, term.Shdow);
             TimeCheckPanel();
         }
     }

@@ -44,8 +44,11 @@ namespace Game.Tests
             GameObject shadow = GameObject.Find("Shdow");
             Assert.Contains("label TermPanel/Term1Label: \n", game.Run("show"));
 
+            // Until both are ticked, the shadow over OK takes the tap.
             game.Run("toggle term1Toggle");
             Assert.True(shadow.activeSelf);
+            game.Run("click OkButton");
+            Assert.False(PlayerPrefs.HasKey("TERMFIRS"));
             game.Run("toggle term2Toggle");
             Assert.False(shadow.activeSelf);
             game.Run("click TermMoreButton");
