@@ -275,9 +275,11 @@ public class DorrilioManager : MonoBehaviour
                             break;
                         case ItemKind.SCORE_RESET:
                             user.scoreResetCnt += (int)gift.itemCnt;
+                            lobbyManager.profileSetting.ScoreReset();
                             break;
                         case ItemKind.NICKNAME_CHANGE:
                             user.nickChangeCnt += (int)gift.itemCnt;
+                            lobbyManager.profileSetting.NicknameChange();
                             break;
                         case ItemKind.DOUBLE_TALISMAN:
                             user.doubleTalismanCnt += (int)gift.itemCnt;

@@ -144,10 +144,11 @@ public class GlobalManager : cSingleton<GlobalManager>
         isPause = false;
 
         isSound = true;                                 //소리 전부
-        isBGM = true;                                   //BGM
-        isEffectSound = true;                           //효과음
-        isPush = true;                                  //푸쉬 메세지 의사
-        isVoice = true;                                 //보이스 설정
+        // The settings panel's saved choices; a key never saved means on.
+        isBGM = PlayerPrefs.GetInt("BACKSOUND", 1) == 1;              //BGM
+        isEffectSound = PlayerPrefs.GetInt("EFFECTSOUND", 1) == 1;    //효과음
+        isPush = PlayerPrefs.GetInt("PUSH", 1) == 1;                  //푸쉬 메세지 의사
+        isVoice = PlayerPrefs.GetInt("VOICESOUOND", 1) == 1;          //보이스 설정
 
         user.picURL = string.Empty;
         user.urlTexture2D = null;

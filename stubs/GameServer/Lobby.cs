@@ -65,7 +65,7 @@ namespace GameServer
             LoginRequest request = LoginRequestParameters.GetRequest(parameters);
             string loginId = request.idType == IdType.GOOGLE ? request.authCode : request.idType == IdType.FACEBOOK ? request.accessToken : request.generalId;
             LoginResponse response = new LoginResponse { result = OperationResult.FAIL, serverMessage = string.Empty, picURL = string.Empty };
-            if (request.version < ServerData.MinimumVersion)
+            if (request.version < MinimumVersion)
             {
                 response.message = ErrorMessage.LOW_VERSION;
             }

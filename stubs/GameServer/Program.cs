@@ -1,5 +1,6 @@
 // The game server stand-in's program: listens on GAME_SERVER ("host:port", default 127.0.0.1:4530)
-// and reads operator commands from standard input: notice TEXT, kick NICKNAME, quit.
+// and reads operator commands from standard input: notice TEXT, kick NICKNAME, version X (the
+// minimum client version for the next sign-ins), mail NICKNAME TEXT (an operator's mail), quit.
 using System;
 using System.Globalization;
 using System.Net;
@@ -41,9 +42,36 @@ namespace GameServer
                         Console.WriteLine("No client is signed in as " + line.Substring(5).Trim() + ".");
                     }
                 }
+                else if (line.StartsWith("version "))
+                {
+                    double version;
+                    if (double.TryParse(line.Substring(8), NumberStyles.Float, CultureInfo.InvariantCulture, out version))
+                    {
+                        lock (server.Gate)
+                        {
+                            server.MinimumVersion = version;
+                        }
+                    }
+                    else
+                    {
+                        Console.WriteLine("version X, as version 2");
+                    }
+                }
+                else if (line.StartsWith("mail "))
+                {
+                    string[] words = line.Substring(5).Trim().Split(' ', 2);
+                    if (words.Length < 2)
+                    {
+                        Console.WriteLine("mail NICKNAME TEXT");
+                    }
+                    else if (!server.Mail(words[0], words[1]))
+                    {
+                        Console.WriteLine("No account has the nickname " + words[0] + ".");
+                    }
+                }
                 else if (line.Trim().Length > 0)
                 {
-                    Console.WriteLine("Commands: notice TEXT, kick NICKNAME, quit.");
+                    Console.WriteLine("Commands: notice TEXT, kick NICKNAME, version X, mail NICKNAME TEXT, quit.");
                 }
             }
             server.Stop();

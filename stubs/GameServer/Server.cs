@@ -22,6 +22,8 @@ namespace GameServer
         public readonly Dictionary<int, Account> Accounts = new Dictionary<int, Account>();
         public long Jackpot = ServerData.StartJackpot;
         public long Jackpot2 = ServerData.StartJackpot2;
+        // A client below this version is refused at sign-in (LOW_VERSION); the operator sets it.
+        public double MinimumVersion = 1.0;
 
         readonly Dictionary<OperationCode, Action<Session, Dictionary<byte, object>>> handlers = new Dictionary<OperationCode, Action<Session, Dictionary<byte, object>>>();
         readonly TcpListener listener;
@@ -115,6 +117,23 @@ namespace GameServer
                 {
                     SendEvent(session, EventCode.NoticeMessage, text);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Puts an operator's mail with text in the mailbox of the account of that nickname; false
+        /// when there is none.
+        /// </summary>
+        public bool Mail(string nickname, string text)
+        {
+            lock (Gate)
+            {
+                Account account = Accounts.Values.FirstOrDefault(a => a.Nickname == nickname);
+                if (account != null)
+                {
+                    account.AddMail("운영자", text);
+                }
+                return account != null;
             }
         }
 

@@ -15,8 +15,6 @@ namespace GameServer
 
     public static class ServerData
     {
-        public const double MinimumVersion = 1.0;
-
         // A new account starts under the 10,000 gold at which the lobby asks FreeCharge.
         public const long StartGold = 5000;
         public const int StartDia = 30;

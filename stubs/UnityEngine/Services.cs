@@ -1,6 +1,7 @@
 // Stands in for Unity's static services: Debug (to standard error), Time (game time advanced by
-// Engine.Frame), Application, Input (keys pressed by the host), PlayerPrefs (in memory), Resources
-// (blank assets; no asset files ship), Random, Screen and SleepTimeout.
+// Engine.Frame), Application, Input (keys pressed by the host), PlayerPrefs (in memory; the host
+// loads and saves them in a file), Resources (blank assets; no asset files ship), Random, Screen and
+// SleepTimeout.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -124,9 +125,14 @@ namespace UnityEngine
 
         public static int GetInt(string key)
         {
+            return GetInt(key, 0);
+        }
+
+        public static int GetInt(string key, int defaultValue)
+        {
             lock (ints)
             {
-                return ints.TryGetValue(key, out int value) ? value : 0;
+                return ints.TryGetValue(key, out int value) ? value : defaultValue;
             }
         }
 
@@ -151,6 +157,48 @@ namespace UnityEngine
             lock (ints)
             {
                 ints.Clear();
+            }
+        }
+
+        // The file in Application.persistentDataPath that keeps them between runs of the Player, one
+        // "key=value" a line.
+        static string FilePath
+        {
+            get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); }
+        }
+
+        /// <summary>
+        /// Writes every key to the file, as a device keeps them when the application ends.
+        /// </summary>
+        public static void Save()
+        {
+            lock (ints)
+            {
+                List<string> lines = new List<string>();
+                foreach (KeyValuePair<string, int> pair in ints)
+                {
+                    lines.Add(pair.Key + "=" + pair.Value);
+                }
+                File.WriteAllLines(FilePath, lines);
+            }
+        }
+
+        /// <summary>
+        /// Not a Unity API: the host reads the keys an earlier run saved, when it starts.
+        /// </summary>
+        public static void Load()
+        {
+            if (!File.Exists(FilePath))
+            {
+                return;
+            }
+            lock (ints)
+            {
+                foreach (string line in File.ReadAllLines(FilePath))
+                {
+                    int equals = line.LastIndexOf('=');
+                    ints[line.Substring(0, equals)] = int.Parse(line.Substring(equals + 1));
+                }
             }
         }
     }

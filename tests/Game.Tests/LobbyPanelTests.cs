@@ -2,6 +2,7 @@ using System;
 using GameServer;
 using Player;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -46,7 +47,12 @@ namespace Game.Tests
         public void TheGiftBoxClaimsTheAttendanceRewardIntoTheWalletOnce()
         {
             Commands game = Play.Start();
-            Account account = Play.Account(a => a.AttendTime = DateTime.Now.AddDays(-1));
+            Account account = Play.Account(a =>
+            {
+                a.AttendTime = DateTime.Now.AddDays(-1);
+                a.AddGift(GiftKind.COUPON, "쿠폰 TICKETS", ItemKind.NICKNAME_CHANGE, 1);
+                a.AddGift(GiftKind.COUPON, "쿠폰 TICKETS", ItemKind.SCORE_RESET, 2);
+            });
             Play.SignIn(game, account);
             game.Run("click btnAttendance");
             game.Run("click CommonPopup(Clone)/btnOk");
@@ -54,7 +60,7 @@ namespace Game.Tests
 
             // Two lists of the same gift: the second claim finds it gone.
             game.Run("click btnGift");
-            Play.Shown(game, "lbText: 출석 보상 2일차 : 골드 200만\\n모두 받으시겠습니까?\n");
+            Play.Shown(game, "lbText: 쿠폰 TICKETS : 닉네임 변경 1\\n쿠폰 TICKETS : 전적 초기화 2\\n출석 보상 2일차 : 골드 200만\\n모두 받으시겠습니까?\n");
             game.Run("click btnGift");
             Play.Until(game, () => Play.Lobby.cameraTrans.childCount == 2);
             game.Run("click CommonPopup(Clone)/btnOk#1");
@@ -64,6 +70,13 @@ namespace Game.Tests
             game.Run("click btnGift");
             Play.Shown(game, "lbText: 받을 선물이 없습니다.\n");
             Assert.Equal(3000000, account.Gold);
+            // The tickets among them count in the profile at once.
+            game.Run("click CommonPopup(Clone)/btnOk");
+            game.Run("click btnProfile");
+            game.Run("click btnProfileChange");
+            string shown = game.Run("show");
+            Assert.Contains("photoSetting/lbNicknameCount: 1 개\n", shown);
+            Assert.Contains("lbScoreResetCount: 2 개\n", shown);
         }
 
         [Fact]
@@ -115,7 +128,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheSettingsKeepTheirSwitchesForTheSessionAndOpenTheirPages()
+        public void TheSettingsKeepTheirSwitchesToTheNextStartAndOpenTheirPages()
         {
             Commands game = Play.Start();
             Account account = Play.Account();
@@ -131,9 +144,12 @@ namespace Game.Tests
             {
                 game.Run("click " + off);
             }
+            // The next start of the game reads them back.
+            SceneManager.LoadScene("Login");
+            Play.UntilConnected(game);
             GlobalManager global = cSingleton<GlobalManager>.instance;
             Assert.Equal((true, false, false, false), (global.isBGM, global.isEffectSound, global.isVoice, global.isPush));
-            Play.Reenter(game);
+            Play.SignIn(game, account);
             game.Run("click btnOption");
             string shown = game.Run("show");
             Assert.Contains("LargeSetting/BGM_ON: on\n", shown);
