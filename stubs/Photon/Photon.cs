@@ -1,4 +1,5 @@
-// Stands in for the Photon client library: the types the game names, as DESIGN.md "Transport" describes.
+// Stands in for the Photon client library: the types the game names, for the small TCP replacement
+// of PhotonPeer.cs and Wire.cs.
 using System.Collections.Generic;
 
 namespace ExitGames.Client.Photon

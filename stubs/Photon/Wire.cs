@@ -1,5 +1,5 @@
-// Stands in for the Photon client library: the message format of the small TCP replacement that
-// DESIGN.md "Transport" describes. The game server stand-in reads and writes with the same code.
+// Stands in for the Photon client library: the message format of its small TCP replacement. The
+// game server stand-in reads and writes with the same code.
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;

@@ -1,6 +1,7 @@
 // Part of the Unity player stand-in: the scene table, what the game's scene and prefab assets would
-// hold and the code reads (DESIGN.md "The Player"). Each scene is one method that makes the scene's
-// root objects; every field left unset gets the engine's blank placeholder.
+// hold and the code reads (root objects, prefab roots, the counts of children the code indexes,
+// inspector values). Each scene is one method that makes the scene's root objects; every field
+// left unset gets the engine's blank placeholder.
 using System.Runtime.CompilerServices;
 using UnityEngine;
 

@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// A room of the Godori mode: issue [J]'s jobs where they differ from the 3-card room, then
+    /// A room of the Godori mode: its jobs where they differ from the 3-card room, then
     /// Genealogy_Godori's rules they rest on. I sit at POS1, the bot (철수) at POS2.
     /// </summary>
     public class GodoriTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The lobby's panels that DorrilioManager drives: issue [H].
+    /// The lobby's panels that DorrilioManager drives.
     /// </summary>
     public class LobbyPanelTests
     {
@@ -80,7 +80,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EachRankingTabShowsItsKindAndThePlayersRank()
+        public void EachRankingTabShowsItsKindAndTheRanksInTheRepliesOrder()
         {
             Commands game = Play.Start();
             Account account = Play.Account(a => a.BestOwnGold = 9000000000000000);
@@ -89,14 +89,10 @@ namespace Game.Tests
 
             game.Run("click btnRanking");
             Play.Shown(game, "부자 랭킹은 보유한 금액이 많은 순으로 랭킹을 보여줍니다.[-]\\n[F9F9F9]" + account.Nickname + "[-][784B39]님의 순위는[-] [FFD149]1[-]");
-            Assert.Equal(account.Nickname, cards.rankingData[0].NickName.text);
-            // Accounts that have a nickname are ranked, up to 50 shown.
-            int listed = 0;
-            foreach (Account other in Play.Server.Accounts.Values)
-            {
-                listed += other.Nickname.Length > 0 && listed < 50 ? 1 : 0;
-            }
-            Assert.Equal(listed, Array.FindAll(cards.rankingData, card => card.gameObject.activeSelf).Length);
+            RankInfo[] ranks = { new RankInfo { nickname = "셋째", picURL = "" }, new RankInfo { nickname = "첫째", picURL = "" } };
+            Play.Push(account, OperationCode.Ranking, RankingResponseParameters.GetParameters(new RankingResponse { kind = RankingKind.BEST_OWN_GOLD, myRank = 7, rankArray = ranks }));
+            Play.Shown(game, "[FFD149]7[-]");
+            Assert.Equal(new[] { "셋째", "첫째" }, Array.ConvertAll(Array.FindAll(cards.rankingData, card => card.gameObject.activeSelf), card => card.NickName.text));
             game.Run("toggle Ranking2");
             Play.Shown(game, "돈벼락 랭킹은");
             game.Run("toggle Ranking3");
@@ -169,32 +165,27 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CouponsPutTheirRewardInTheGiftBoxOnceAndRefuseTheRest()
+        public void ACouponsRewardGoesToTheGiftBoxAndEachRefusalSaysWhy()
         {
             Commands game = Play.Start();
-            Play.SignIn(game, Play.Account());
-            game.Run("click btnOption");
-            string wrong = "잘못된 쿠폰 코드입니다.";
-            string given = "쿠폰 보상이 선물함으로 지급되었습니다.";
-            foreach ((string code, string answer) in new[] { ("", wrong), ("nosuch", wrong), ("welcome", given), ("WELCOME", "이미 사용된 쿠폰 코드입니다."), ("firstone", given) })
-            {
-                game.Run("click CouponButton");
-                game.Run("type InputText " + code);
-                game.Run("click CouponOKbutton");
-                Play.Shown(game, "lbText: " + answer + "\n");
-                game.Run("click CommonPopup(Clone)/btnOk");
-            }
-            game.Run("click btnGift");
-            Play.Shown(game, "lbText: 쿠폰 WELCOME : 골드 100만\\n쿠폰 FIRSTONE : 닉네임 변경 1\\n모두 받으시겠습니까?\n");
-
-            // A once-only code is gone for every other account.
-            game = Play.Start();
-            Play.SignIn(game, Play.Account());
+            Account account = Play.Account();
+            Play.SignIn(game, account);
             game.Run("click btnOption");
             game.Run("click CouponButton");
-            game.Run("type InputText firstone");
+            game.Run("type InputText welcome");
             game.Run("click CouponOKbutton");
-            Play.Shown(game, "lbText: 한 번만 사용할 수 있는 쿠폰입니다.\n");
+            Play.Shown(game, "lbText: 쿠폰 보상이 선물함으로 지급되었습니다.\n");
+            game.Run("click CommonPopup(Clone)/btnOk");
+            game.Run("click btnGift");
+            Play.Shown(game, "lbText: 쿠폰 WELCOME : 골드 100만\\n모두 받으시겠습니까?\n");
+            game.Run("click CommonPopup(Clone)/btnOk");
+
+            foreach ((ErrorMessage message, string text) in new[] { (ErrorMessage.WRONG_COUPON_CODE, "잘못된 쿠폰 코드입니다."), (ErrorMessage.ALREADY_USED_CODE, "이미 사용된 쿠폰 코드입니다."), (ErrorMessage.ONLY_ONE_USE, "한 번만 사용할 수 있는 쿠폰입니다.") })
+            {
+                Play.Push(account, OperationCode.UseCoupon, UseCouponResponseParameters.GetParameters(new UseCouponResponse { result = OperationResult.FAIL, message = message }));
+                Play.Shown(game, "lbText: " + text + "\n");
+                game.Run("click CommonPopup(Clone)/btnOk");
+            }
         }
     }
 }

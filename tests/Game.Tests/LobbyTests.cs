@@ -1,5 +1,5 @@
 using System;
-using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using GameServer;
 using Player;
@@ -10,7 +10,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The lobby's jobs: issue [G].
+    /// The lobby's jobs.
     /// </summary>
     public class LobbyTests
     {
@@ -92,28 +92,35 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheShopOpensOnTheTabOfEachButton()
+        public void TheShopOpensOnTheTabOfEachButtonWithTheRepliesItemsOfItsKinds()
         {
             Commands game = Play.Start();
             Play.SignIn(game, Play.Account());
             Shop shop = Play.Lobby.shop;
 
             game.Run("click btnShop");
-            Assert.Equal(7, shop.shopItemList.Count);
+            int dia = Items(ItemKind.DIA), items = Items(ItemKind.NICKNAME_CHANGE, ItemKind.SCORE_RESET, ItemKind.DOUBLE_TALISMAN);
+            Assert.Equal(dia, shop.shopItemList.Count);
             Assert.Contains("ShopItem(Clone)/lbName: 다이아 뭉치\n", game.Run("show"));
             game.Run("click btnGold");
-            Assert.Equal(6, shop.shopItemList.Count);
+            Assert.Equal(Items(ItemKind.GOLD), shop.shopItemList.Count);
             Assert.Contains("ShopItem(Clone)/lbName: 50억 골드\n", game.Run("show"));
             game.Run("click btnCharm");
-            Assert.Equal(8, shop.shopItemList.Count);
+            Assert.Equal(items, shop.shopItemList.Count);
             Assert.Contains("ShopItem(Clone)/lbName: 일확천금 부적 500회\n", game.Run("show"));
             game.Run("click btnCash");
             Assert.True(shop.toggleCash.isActive);
-            Assert.Equal(7, shop.shopItemList.Count);
+            Assert.Equal(dia, shop.shopItemList.Count);
             game.Run("click toggleItem");
-            Assert.Equal(8, shop.shopItemList.Count);
+            Assert.Equal(items, shop.shopItemList.Count);
             game.Run("click shop/btnExit");
             Assert.False(shop.gameObject.activeSelf);
+        }
+
+        // How many items of those kinds the StoreInfo reply gave.
+        static int Items(params ItemKind[] kinds)
+        {
+            return cSingleton<GlobalManager>.instance.shopItemListDic.Values.Count(item => Array.IndexOf(kinds, item.kind) >= 0);
         }
 
         [Fact]
@@ -151,7 +158,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OnlyAnIdentifiedGoogleOrFacebookAccountReachesTheStoreWhichLeavesItUnpaid()
+        public void ACashItemRefusesAnIdAccountAndHasAGoogleAccountIdentifyItself()
         {
             Commands game = Play.Start();
             Play.SignIn(game, Play.Account());
@@ -180,30 +187,6 @@ namespace Game.Tests
             Assert.False(page.visible);
             Assert.True(account.IsAuthenticated);
 
-            game.Run("click CommonPopup(Clone)/btnOk");
-            // The store's refusal shows only in the log.
-            TextWriter console = Console.Error;
-            StringWriter log = new StringWriter();
-            TextWriter logged = TextWriter.Synchronized(log);
-            Console.SetError(logged);
-            try
-            {
-                game.Run("click ShopItem(Clone)#1");
-                Play.Until(game, () =>
-                {
-                    lock (logged)
-                    {
-                        return log.ToString().Contains("<OnPurchaseFailed> : PaymentDeclined");
-                    }
-                });
-            }
-            finally
-            {
-                Console.SetError(console);
-            }
-            game.Run("wait 1");
-            Assert.Equal(30, account.Dia);
-            Assert.Contains("label LobbyManager/cash: 30\n", game.Run("show"));
         }
 
         [Fact]

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using ExitGames.Client.Photon;
 using GameServer;
 using Player;
@@ -133,6 +135,18 @@ namespace Game.Tests
         public static LobbyManager Lobby
         {
             get { return GameObject.Find("LobbyManager").GetComponent<LobbyManager>(); }
+        }
+
+        /// <summary>
+        /// Sends the account's client a message as the server would; the client takes it as the
+        /// server's.
+        /// </summary>
+        public static void Push(Account to, OperationCode code, Dictionary<byte, object> parameters)
+        {
+            lock (server.Gate)
+            {
+                server.Send(server.Sessions.Last(s => s.Account == to), code, parameters);
+            }
         }
 
         /// <summary>

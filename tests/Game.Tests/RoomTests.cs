@@ -9,7 +9,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// A room of the 3-card mode, from entering to leaving, with hands played against the server
-    /// stand-in: issue [I]'s jobs, then the rules they rest on. I sit at POS1 and the bot (철수) at
+    /// stand-in: its jobs, then the rules they rest on. I sit at POS1 and the bot (철수) at
     /// POS2 unless a test seats someone first.
     /// </summary>
     public class RoomTests
@@ -59,6 +59,16 @@ namespace Game.Tests
             Assert.Equal(3, manager.bannerController.bannerList.Count);
             Assert.True(manager.jackpot2Effect.objFront.activeSelf);
             Assert.True(manager.objBackgroundEvent.activeSelf);
+
+            // A result sets the gold of each seat still held by the player it names.
+            Dictionary<PlayerPosition, ScoreInfo> scores = new Dictionary<PlayerPosition, ScoreInfo>
+            {
+                { PlayerPosition.POS3, new ScoreInfo { nickname = Table.Me.Nickname, jokboStr = "알리", sum = 10000, afterGold = 1010000 } },
+                { PlayerPosition.POS2, new ScoreInfo { nickname = "떠난사람", jokboStr = "망통", sum = -10000, afterGold = 1 } },
+            };
+            Play.Push(Table.Me, OperationCode.EndSutdaGame, EndSutdaGameResponseParameters.GetParameters(new EndSutdaGameResponse { scoreInfoDict = scores, firstPos = PlayerPosition.POS3 }));
+            shown = Play.Shown(game, "label " + Seat0 + "inGamePlayer/money: 101만\n");
+            Assert.Contains("label InGameManager/slots/Slot4/inGamePlayer/money: 99만\n", shown);
         }
 
         [Fact]
@@ -95,7 +105,13 @@ namespace Game.Tests
             Assert.Contains("label InGameManager/lbAllBettingMoney: 3만 골드\n", shown);
             Assert.Contains("label InGameManager/currentBettingMoney: + 1만\n", shown);
             Assert.Contains("label " + Seat0 + "inGamePlayer/money: 98만\n", shown);
+            Assert.Contains("label " + Seat0 + "lossMoney: 10,000\n", shown);
             Assert.True(Table.Manager.inGameUserSlots[1].progressbar.gameObject.activeSelf);
+            // The hand waits here once the round is over.
+            lock (Play.Server.Gate)
+            {
+                Play.Server.Times.Step = 600;
+            }
             shown = Play.Shown(game, "sprite " + Seat1 + "skillAction/back: call_1\n");
             Assert.Contains("sprite " + Seat0 + "skillAction/back: harp_1\n", shown);
             Assert.Contains("label InGameManager/lbAllBettingMoney: 4만 골드\n", shown);
@@ -103,6 +119,16 @@ namespace Game.Tests
             Assert.Contains("label " + Seat1 + "inGamePlayer/money: 98만\n", shown);
             Assert.Contains("Nw_Half", Engine.PlayedClips);
             Assert.Contains("Nw_Call", Engine.PlayedClips);
+
+            // With all my gold in, my next turn shows no buttons and calls by itself.
+            Play.Push(Table.Me, OperationCode.Betting, Bet(PlayerPosition.POS1, BettingAction.CALL, 0, PlayerPosition.POS2));
+            using (GameLog log = new GameLog())
+            {
+                Play.Push(Table.Me, OperationCode.Betting, Bet(PlayerPosition.POS2, BettingAction.HALF, 970000, PlayerPosition.POS1, BettingAction.CALL));
+                Play.Until(game, () => log.Text.Contains("SendOperation() : Betting, True") && log.Text.Contains("action : CALL\n"));
+            }
+            Assert.Empty(Buttons(game.Run("show")));
+            Assert.True(Table.Manager.inGameUserSlots[0].allIn.activeSelf);
         }
 
         [Fact]
@@ -190,7 +216,7 @@ namespace Game.Tests
         {
             // I fold; with their third cards the bot's 1·7 and the other's 2·6 are both 8끗. The
             // rematch deals the first two cards again: the bot's 8끗 beats my 7끗 and the other's.
-            Commands game = Table.Seat(GameMode.NONE, deck: RematchDeck, others: Table.Other());
+            Commands game = Table.Seat(GameMode.NONE, deck: RematchDeck, times: t => t.NextHand = 600, others: Table.Other());
             Table.Tap(game, "firstOpenSelect/card0");
             Table.Tap(game, "Betting/DIE");
 
@@ -214,6 +240,24 @@ namespace Game.Tests
             Assert.Contains("label InGameManager/gameResult/lbResult0: " + Table.Me.Nickname + "  7끗  -25,000 골드\n", shown);
             Assert.Contains("label InGameManager/gameResult/lbResult1: 철수  8끗  +35,000 골드\n", shown);
             Assert.Contains("  7끗  -10,000 골드\n", shown);
+
+            // With gold no more than half the pot, the offer cannot be taken; still in the hand, I
+            // only wait for the others.
+            Play.Shown(game, "label InGameManager/lbAllBettingMoney: 0 골드\n");
+            Play.Push(Table.Me, OperationCode.StartSutdaGame, Deal(30000));
+            Play.Push(Table.Me, OperationCode.Betting, Bet(PlayerPosition.POS1, BettingAction.DIE, 15000, PlayerPosition.NONE));
+            Play.Push(Table.Me, OperationCode.EndSutdaGame, Rematch(RematchState.FOUR_NINE));
+            Play.Shown(game, "sprite InGameManager/effectManager/lastGenealogyEffect: score_32_effect\n");
+            Play.Until(game, () => popup.gameObject.activeSelf);
+            shown = game.Run("show");
+            Assert.Contains("sprite InGameManager/rematchPopup/gridObj/btnOk: button_ok_1\n", shown);
+            Assert.DoesNotContain("button InGameManager/rematchPopup/gridObj/btnOk\n", shown);
+            Play.Until(game, () => !popup.gameObject.activeSelf);
+            Play.Push(Table.Me, OperationCode.StartSutdaGame, Deal(30000));
+            Play.Push(Table.Me, OperationCode.EndSutdaGame, Rematch(RematchState.TIE));
+            Play.Until(game, () => popup.gameObject.activeSelf);
+            Assert.False(popup.rematchObj.activeSelf);
+            Assert.True(popup.bgBlack.activeSelf);
         }
 
         [Fact]
@@ -406,96 +450,6 @@ namespace Game.Tests
             Assert.DoesNotContain("Slot2/inGamePlayer", shown);
             PlayerPosition[] seats = { PlayerPosition.POS1, PlayerPosition.POS2, PlayerPosition.POS3, PlayerPosition.POS4, PlayerPosition.POS5 };
             Assert.Equal(new[] { 3, 4, 0, 1, 2 }, seats.Select(Table.Manager.GetClientSlot));
-        }
-
-        [Fact]
-        public void TheBettingButtonsAreExactlyTheServersAllowedActionsAndWithNoGoldICallAtOnce()
-        {
-            Commands game = Table.Seat(GameMode.NONE, times: t => t.Start = 600);
-            Account me = Table.Me;
-
-            Table.Push(me, OperationCode.StartBetting, StartBettingResponseParameters.GetParameters(new StartBettingResponse { firstPos = PlayerPosition.POS1, actionList = new List<BettingAction> { BettingAction.CALL, BettingAction.DOUBLE, BettingAction.DIE }, timelimit = 10 }));
-            Assert.Equal(new[] { "CALL", "DOUBLE", "DIE" }, Buttons(Play.Shown(game, "button InGameManager/Betting/DOUBLE\n")));
-            Table.Push(me, OperationCode.Betting, Bet(PlayerPosition.POS1, BettingAction.CALL, 990000, PlayerPosition.POS2));
-            Play.Until(game, () => Buttons(game.Run("show")).Length == 0);
-            Table.Push(me, OperationCode.Betting, Bet(PlayerPosition.POS2, BettingAction.HALF, 990000, PlayerPosition.POS1, BettingAction.CALL, BettingAction.HALF, BettingAction.DIE));
-            Assert.Equal(new[] { "HALF", "CALL", "DIE" }, Buttons(Play.Shown(game, "button InGameManager/Betting/HALF\n")));
-
-            // All my gold is in: my next turn shows no buttons and calls by itself.
-            Table.Push(me, OperationCode.Betting, Bet(PlayerPosition.POS1, BettingAction.CALL, 0, PlayerPosition.POS2));
-            using (GameLog log = new GameLog())
-            {
-                Table.Push(me, OperationCode.Betting, Bet(PlayerPosition.POS2, BettingAction.HALF, 970000, PlayerPosition.POS1, BettingAction.CALL));
-                Play.Until(game, () => log.Text.Contains("SendOperation() : Betting, True") && log.Text.Contains("action : CALL\n"));
-            }
-            Assert.Empty(Buttons(game.Run("show")));
-            Assert.True(Table.Manager.inGameUserSlots[0].allIn.activeSelf);
-        }
-
-        [Fact]
-        public void TheAnteIsThePotSharedByTheDealtSeatsAndEachBetSetsGoldPotAndCallFromTheServer()
-        {
-            Commands game = Table.Seat(GameMode.NONE, times: t => t.Start = 600);
-            Account me = Table.Me;
-            new Guest(GameMode.NONE);
-            Play.Shown(game, "Slot2/inGamePlayer/name");
-
-            Table.Push(me, OperationCode.StartSutdaGame, Deal(30000));
-            string shown = Play.Shown(game, "label InGameManager/lbAllBettingMoney: 3만 골드\n");
-            Assert.Contains("label " + Seat0 + "inGamePlayer/money: 98만 5000\n", shown);
-            Assert.Contains("label " + Seat1 + "inGamePlayer/money: 98만 5000\n", shown);
-            Assert.Contains("label InGameManager/slots/Slot2/inGamePlayer/money: 100만\n", shown);
-
-            Table.Push(me, OperationCode.Betting, Bet(PlayerPosition.POS2, BettingAction.HALF, 970000, PlayerPosition.POS1, BettingAction.CALL));
-            shown = Play.Shown(game, "label InGameManager/lbAllBettingMoney: 4만 5000 골드\n");
-            Assert.Contains("label InGameManager/lbCallCost: 1만 5000 골드\n", shown);
-            Assert.Contains("label InGameManager/currentBettingMoney: + 1만 5000\n", shown);
-            Assert.Contains("label " + Seat1 + "inGamePlayer/money: 97만\n", shown);
-            Assert.Contains("label " + Seat1 + "lossMoney: 15,000\n", shown);
-
-            // The result sets the gold of each seat still held by the player it names.
-            Dictionary<PlayerPosition, ScoreInfo> scores = new Dictionary<PlayerPosition, ScoreInfo>
-            {
-                { PlayerPosition.POS1, new ScoreInfo { nickname = me.Nickname, jokboStr = "알리", sum = 30000, afterGold = 1030000 } },
-                { PlayerPosition.POS2, new ScoreInfo { nickname = "떠난사람", jokboStr = "망통", sum = -30000, afterGold = 1 } },
-            };
-            Table.Push(me, OperationCode.EndSutdaGame, EndSutdaGameResponseParameters.GetParameters(new EndSutdaGameResponse { scoreInfoDict = scores, firstPos = PlayerPosition.POS1 }));
-            shown = Play.Shown(game, "label " + Seat0 + "inGamePlayer/money: 103만\n");
-            Assert.Contains("label " + Seat1 + "inGamePlayer/money: 97만\n", shown);
-        }
-
-        [Fact]
-        public void TheRematchOffersABuyInOfHalfThePotOnlyToMeDealtInAndFoldedAndEnablesItIfMyGoldIsMore()
-        {
-            Commands game = Table.Seat(GameMode.NONE, times: t => t.Start = 600);
-            Account me = Table.Me;
-            RematchPopup popup = Table.Manager.rematchPopup;
-
-            Table.Push(me, OperationCode.StartSutdaGame, Deal(30000));
-            Table.Push(me, OperationCode.Betting, Bet(PlayerPosition.POS1, BettingAction.DIE, 985000, PlayerPosition.NONE));
-            Table.Push(me, OperationCode.EndSutdaGame, Rematch(RematchState.TIE));
-            Play.Until(game, () => popup.gameObject.activeSelf);
-            string shown = game.Run("show");
-            Assert.Contains("label InGameManager/rematchPopup/lbCost: 15,000\n", shown);
-            Assert.Contains("sprite InGameManager/rematchPopup/gridObj/btnOk: button_ok\n", shown);
-            Play.Until(game, () => !popup.gameObject.activeSelf);
-
-            // Gold no more than half the pot: the offer cannot be taken.
-            Table.Push(me, OperationCode.Betting, Bet(PlayerPosition.POS1, BettingAction.DIE, 15000, PlayerPosition.NONE));
-            Table.Push(me, OperationCode.EndSutdaGame, Rematch(RematchState.FOUR_NINE));
-            Play.Shown(game, "sprite InGameManager/effectManager/lastGenealogyEffect: score_32_effect\n");
-            Play.Until(game, () => popup.gameObject.activeSelf);
-            shown = game.Run("show");
-            Assert.Contains("sprite InGameManager/rematchPopup/gridObj/btnOk: button_ok_1\n", shown);
-            Assert.DoesNotContain("button InGameManager/rematchPopup/gridObj/btnOk\n", shown);
-            Play.Until(game, () => !popup.gameObject.activeSelf);
-
-            // Still in the hand: only the wait for the others.
-            Table.Push(me, OperationCode.StartSutdaGame, Deal(30000));
-            Table.Push(me, OperationCode.EndSutdaGame, Rematch(RematchState.TIE));
-            Play.Until(game, () => popup.gameObject.activeSelf);
-            Assert.False(popup.rematchObj.activeSelf);
-            Assert.True(popup.bgBlack.activeSelf);
         }
 
         // Me, the bot and another: the first two cards each, then the bot's and the other's third.

@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Connecting and signing in, from the login screen to the lobby: issue [F]'s jobs.
+    /// Connecting and signing in, from the login screen to the lobby.
     /// </summary>
     public class SignInTests
     {

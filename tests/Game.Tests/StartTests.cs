@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The start of the game, through the Player's scene table and commands: issue [E]'s jobs.
+    /// The start of the game, through the Player's scene table and commands.
     /// </summary>
     public class StartTests
     {

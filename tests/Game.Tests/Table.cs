@@ -127,17 +127,6 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Sends the client a message as the server would; the client takes it as the server's.
-        /// </summary>
-        public static void Push(Account to, OperationCode code, Dictionary<byte, object> parameters)
-        {
-            lock (Play.Server.Gate)
-            {
-                Play.Server.Send(SeatOf(to, s => s.Session), code, parameters);
-            }
-        }
-
-        /// <summary>
         /// A card from its sprite name, "month_pattern".
         /// </summary>
         public static SutdaCard Card(string name)
