@@ -31,7 +31,6 @@ namespace GameServer
 
         partial void RegisterRooms()
         {
-            Genealogy.Init(false);
             Genealogy_Godori.Init();
             Register(OperationCode.JoinRoom, OnJoinRoom);
             Register(OperationCode.RoomInfo, OnRoomInfo);

@@ -1,6 +1,6 @@
 // Stands in for the Photon client library: the peer of a small TCP replacement (see the README's
-// stand-ins), its messages in the format of Wire.cs. It always connects to the setting GAME_SERVER ("host:port", default
-// 127.0.0.1:4530), whatever address the game passes.
+// stand-ins), its messages in the format of Wire.cs. It always connects to the setting GAME_SERVER
+// ("host:port", default 127.0.0.1:4530), whatever address the game passes.
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;

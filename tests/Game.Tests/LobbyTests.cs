@@ -186,7 +186,6 @@ namespace Game.Tests
             Play.Shown(game, "lbText: 본인인증에 성공하였습니다\\n결제를 다시 진행해 주세요.\n");
             Assert.False(page.visible);
             Assert.True(account.IsAuthenticated);
-
         }
 
         [Fact]
