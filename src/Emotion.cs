@@ -196,7 +196,8 @@ public class Emotion : MonoBehaviour {
     }
     /// <summary>
     /// This assumes the animation does not loop. If it looped, isPlaying would stay true and the
-    /// sprite would never be hidden. When it stops, the last frame is held for 0.5 s before hiding.
+    /// sprite would never be hidden. When it stops, the last frame is held for 0.5 s before hiding,
+    /// unless another emote started during the hold; that emote's own watcher hides it.
     /// </summary>
     IEnumerator emotioncount()
     {
@@ -206,6 +207,8 @@ public class Emotion : MonoBehaviour {
             yield return null;
         }
         yield return new WaitForSeconds(0.5f);
+        if (spriteAni.isPlaying)
+            yield break;
         spriteAni.Pause();
         spriteAni.GetComponent<UISprite>().enabled = false;
     }

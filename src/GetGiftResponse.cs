@@ -25,8 +25,8 @@ public struct GetGiftResponse
         sb.AppendFormat("<GetGiftResponse>\n");
         sb.AppendFormat("result : {0}\n", result);
         sb.AppendFormat("message : {0}\n", message);
-        // A null giftNoArray throws here, so fill it even on failure replies.
-        foreach (int item in giftNoArray)
+        // A failure reply may carry no giftNoArray at all.
+        foreach (int item in giftNoArray ?? new int[0])
         {
             sb.AppendFormat("{0} ", item);
         }

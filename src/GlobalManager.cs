@@ -335,9 +335,8 @@ public class GlobalManager : cSingleton<GlobalManager>
     }
 
     /// <summary>
-    /// Replaces room, player and hand state from a full room snapshot. inGameEventDict is only
-    /// appended to here, so it must not already hold these keys. A key left by an earlier snapshot
-    /// or by StartSutdaGame makes Add throw.
+    /// Replaces room, player and hand state from a full room snapshot. The snapshot's events are
+    /// set in inGameEventDict over any of the same kind already there.
     /// </summary>
     public void SetRoomInfo(RoomInfoResponse response)
     {
@@ -371,14 +370,13 @@ public class GlobalManager : cSingleton<GlobalManager>
 
         foreach (var item in response.ingameEventDict)
         {
-            inGameEventDict.Add(item.Key, item.Value);
+            inGameEventDict[item.Key] = item.Value;
         }
     }
 
     /// <summary>
     /// Updates pot, hands, timer and events for a new deal. Unlike SetRoomInfo, it does not drop
-    /// the hands of players who are not playing. Event keys go through Add, so a key that is
-    /// already present throws.
+    /// the hands of players who are not playing. An event already present takes the new value.
     /// </summary>
     public void StartSutdaGame(StartSutdaGameResponse response)
     {
@@ -388,7 +386,7 @@ public class GlobalManager : cSingleton<GlobalManager>
         timelimit = response.timelimit;
         foreach (var item in response.ingameEventDict)
         {
-            inGameEventDict.Add(item.Key, item.Value);
+            inGameEventDict[item.Key] = item.Value;
         }
     }
 

@@ -30,13 +30,12 @@ public class InGamePlayerInfo : MonoBehaviour
         SpriteObj.SetActive(false);
 
         name.text = info.nickname;
-        // Runs before playerPosition is assigned below, so the playersDic write inside GoldUpdate
-        // goes to the seat's previous position, not pos.
+        // The position is set first, so the playersDic write inside GoldUpdate goes to pos.
+        playerPosition = pos;
         GoldUpdate(info.gold);
         isPlaying = info.isPlaying;
         wait.SetActive(!isPlaying);
         isDie = info.isDead;
-        playerPosition = pos;
 
         this.gameObject.SetActive(true);
         Debug.Log("playerInfo obj active : " + this.gameObject.active);
@@ -88,12 +87,12 @@ public class InGamePlayerInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// Replaces the shared www field each time. The texture is fitted to its own aspect ratio at a
+    /// Each download keeps its own request. The texture is fitted to its own aspect ratio at a
     /// fixed width of 97.
     /// </summary>
     private IEnumerator DownLoadURLTexture(string picURL)
     {
-        www = new WWW(picURL);
+        WWW www = new WWW(picURL);
         yield return www;
 
         urlTexture.mainTexture = www.texture;

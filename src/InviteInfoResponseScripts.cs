@@ -34,8 +34,8 @@ public struct InviteInfoResponse
         sb.AppendFormat("message : {0}\n", message);
         sb.AppendFormat("inviteDay : {0}\n", inviteDay);
         sb.AppendFormat("inviteTime : {0}\n", inviteTime);
-        // itemArray must be non-null; a null array throws during logging.
-        foreach (InviteItem item in itemArray)
+        // A failure reply may carry no itemArray, printed as none.
+        foreach (InviteItem item in itemArray ?? new InviteItem[0])
         {
             sb.AppendFormat("{0}", item.ToString());
         }

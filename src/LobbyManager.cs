@@ -477,7 +477,6 @@ public class LobbyManager : MonoBehaviour
                     commonPopup.Init(CommonPopup.PopupType.OneButton, "골드 무료 지급", string.Format("골드가 무료로 지급되었습니다.\n남은 지급 횟수 : {0}회", cSingleton<GlobalManager>.instance.user.freeChargeCnt), null);
                     break;
                 case OperationResult.FAIL:
-                    RequestFreeCharge();
                     Debug.Log("골드 무료 지급 실패");
                     break;
             }

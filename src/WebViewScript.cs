@@ -8,7 +8,7 @@ public class WebViewScript : MonoBehaviour
 {
     public delegate void VoidDelegate();         // 함수 if를 run에 매개변수로 넘기기 위해 함수(if)를 위한 타입선언 (간단하게)
 
-    string Url = "http://cert.example/mycert/certinfo.php";
+    string Url = "https://cert.example/mycert/certinfo.php";
     private WebViewObject webViewObject;
 
     public bool isEnable;

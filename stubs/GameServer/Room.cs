@@ -301,8 +301,7 @@ namespace GameServer
                 firstPos = FirstPos,
                 players = Seats.ToDictionary(s => s.Pos, s => s.Info()),
                 playerCardDict = Seats.Where(s => s.InHand && s.Cards.Count > 0).ToDictionary(s => s.Pos, s => new List<Card>(s.Cards)),
-                // The client adds these to the events of the next StartSutdaGame unless the hand
-                // they belong to ends first, so they go out only while a hand is on.
+                // The events belong to the hand on, so they go out only while one is.
                 ingameEventDict = Playing ? new Dictionary<GameEventKind, int>(events) : new Dictionary<GameEventKind, int>(),
             };
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using GameServer;
 using Player;
 using UnityEngine;
@@ -77,6 +78,12 @@ namespace Game.Tests
             string shown = game.Run("show");
             Assert.Contains("photoSetting/lbNicknameCount: 1 개\n", shown);
             Assert.Contains("lbScoreResetCount: 2 개\n", shown);
+
+            // A refusal that lists no gifts is shown as one.
+            const string refusal = "lbText: 받을 수 있는 선물이 없습니다.\n";
+            int refusals = shown.Split(refusal).Length;
+            Play.Push(account, OperationCode.GetGift, new Dictionary<byte, object> { { 0, OperationResult.FAIL }, { 1, ErrorMessage.EMPTY } });
+            Play.Until(game, () => game.Run("show").Split(refusal).Length > refusals);
         }
 
         [Fact]

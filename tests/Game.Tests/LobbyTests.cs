@@ -35,6 +35,15 @@ namespace Game.Tests
             Assert.Contains("label LobbyManager/entirely: 5전 3승\n", shown);
             Assert.Contains("BGMLobby", Engine.PlayedClips);
             Assert.Equal(1005000, account.Gold);
+
+            // A refused charge is not asked for again.
+            using (GameLog log = new GameLog())
+            {
+                Play.Push(account, OperationCode.FreeCharge, FreeChargeResponseParameters.GetParameters(new FreeChargeResponse { result = OperationResult.FAIL, message = ErrorMessage.LIMIT_IS_EXCEEDED }));
+                Play.Until(game, () => log.Text.Contains("골드 무료 지급 실패"));
+            }
+            game.Run("wait 1");
+            Assert.Equal(1005000, account.Gold);
         }
 
         [Fact]
@@ -182,6 +191,7 @@ namespace Game.Tests
             Play.Until(game, () => GameObject.Find("WebViewObject") != null);
             WebViewObject page = GameObject.Find("WebViewObject").GetComponent<WebViewObject>();
             Assert.True(page.visible);
+            Assert.StartsWith("https://", page.url);
             game.Run("page {\"res\":0,\"msg\":\"ok\"}");
             Play.Shown(game, "lbText: 본인인증에 성공하였습니다\\n결제를 다시 진행해 주세요.\n");
             Assert.False(page.visible);

@@ -315,6 +315,9 @@ namespace Game.Tests
             Commands game = Table.Seat(GameMode.NONE, deck: "4_1 5_1 10_1 6_1 2_2 7_1");
             Table.Tap(game, "firstOpenSelect/card0");
             Assert.Contains("label InGameManager/genealogyView/uiGrid/Rank(Clone): 27. 장사\n", game.Run("show"));
+            // A second snapshot of the room during the hand, as after a reconnect, carries the
+            // event again.
+            Play.Push(Table.Me, OperationCode.RoomInfo, RoomInfoResponseParameters.GetParameters(Table.SeatOf(Table.Me, s => s.Room.Info(s))));
             Table.Tap(game, "Betting/CHECK");
             Table.Tap(game, "Betting/CHECK");
 
@@ -324,6 +327,7 @@ namespace Game.Tests
             Assert.Contains("sprite InGameManager/selectGenealogy/Pair2/EffectGenealogy(Clone)/sprite: score_33\n", shown);
             game.Run("click Pair2");
             Play.Shown(game, "label InGameManager/gameResult/lbResult0: " + Table.Me.Nickname + "  장사  ");
+            Assert.Empty(Engine.Exceptions);
         }
 
         [Fact]
@@ -362,6 +366,15 @@ namespace Game.Tests
             guest.Send(OperationCode.SendEmoji, SendEmojiRequestParameters.GetParameters(new SendEmojiRequest { roomId = Table.Global.user.roomId, pos = guest.Room.myPlayerPos, emojiNo = (int)eEmotion.LUCKY }));
             Play.Shown(game, "sprite EmotionPanel/Emotion2: lucky_");
             Assert.Contains("w_lucky", Engine.PlayedClips);
+
+            // An emote that arrives while the last one's final frame is held plays out in full.
+            UISpriteAnimation animation = GameObject.Find("Emotion2").GetComponent<Emotion>().spriteAni;
+            Play.Until(game, () => !animation.isPlaying);
+            guest.Send(OperationCode.SendEmoji, SendEmojiRequestParameters.GetParameters(new SendEmojiRequest { roomId = Table.Global.user.roomId, pos = guest.Room.myPlayerPos, emojiNo = (int)eEmotion.HELLO }));
+            System.Threading.Thread.Sleep(200);
+            Play.Until(game, () => animation.isPlaying);
+            Play.Until(game, () => !animation.isPlaying);
+            Assert.True(animation.GetComponent<UISprite>().enabled);
         }
 
         [Fact]
