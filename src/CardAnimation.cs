@@ -72,6 +72,7 @@ public class CardAnimation : MonoBehaviour
                     break;
 
                 spCards[i].spriteName = Utility.GetCardKey(listClone[i]);
+                spCards[i].color = Color.white;
             }
             listClone.Clear();
         }

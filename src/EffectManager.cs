@@ -469,9 +469,9 @@ public class EffectManager : MonoBehaviour
         lastGenealogyEffect.GetComponent<TweenScale>().ResetToBeginning();
         lastGenealogyEffect.SetActive(true);
 
-        // Each call starts its own two-second timer, so an earlier timer can hide a newer effect
-        // early.
-        StartCoroutine(LastGenealogyEffect()); //재생 2초 후 꺼짐
+        // A newer effect restarts the two-second timer.
+        StopCoroutine("LastGenealogyEffect");
+        StartCoroutine("LastGenealogyEffect"); //재생 2초 후 꺼짐
     }
 
     /// <summary>

@@ -21,8 +21,8 @@ public struct GetGiftRequest
 
         sb.AppendFormat("<GetGiftRequest>\n");
         sb.AppendFormat("userId : {0}\n", userId);
-        // Assumes giftNoArray is not null; a null array throws here while formatting.
-        foreach (int item in giftNoArray)
+        // A request read without its array has a null giftNoArray, printed as none.
+        foreach (int item in giftNoArray ?? new int[0])
         {
             sb.AppendFormat("{0} ", item);
         }

@@ -71,6 +71,7 @@ public class LastCardOpenAction2 : MonoBehaviour {
         tsActionCard.enabled = false;
         dragDropItem.enabled = true;
         spActionCard.gameObject.SetActive(false);
+        objFocus.SetActive(true);
     }
 
     /// <summary>

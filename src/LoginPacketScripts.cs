@@ -90,7 +90,7 @@ public static class LoginResponseParameters
         parameters.Add(p++, packet.message);
         parameters.Add(p++, packet.serverMessage);
         // The time travels as text in DataFormat.DATETIME, since only the string is stored.
-        parameters.Add(p++, packet.unblockTime.ToString(DataFormat.DATETIME));
+        parameters.Add(p++, packet.unblockTime.ToString(DataFormat.DATETIME, System.Globalization.CultureInfo.InvariantCulture));
         parameters.Add(p++, packet.userId);
         parameters.Add(p++, packet.picURL);
 
@@ -120,9 +120,8 @@ public static class LoginResponseParameters
         }
         if (element.ContainsKey(p))
         {
-            // Parsing uses the current culture rather than the exact format; mismatching cultures
-            // can misread the date or throw.
-            response.unblockTime = Convert.ToDateTime((string)element[p++]);
+            // Read in the exact format it was written in, whatever the culture.
+            response.unblockTime = DateTime.ParseExact((string)element[p++], DataFormat.DATETIME, System.Globalization.CultureInfo.InvariantCulture);
         }
         if (element.ContainsKey(p))
         {

@@ -39,6 +39,7 @@ public class QnAWebView : MonoBehaviour
             {
                 Debug.Log(string.Format("CallOnError[{0}]", msg));
                 webViewObject.SetVisibility(false);
+                isEnable = false;
 
             },
             ld: (msg) =>
@@ -73,10 +74,9 @@ public class QnAWebView : MonoBehaviour
 
     IEnumerator LoadWebview()
     {
-        // The id and nickname go into the query string unencoded. Only spaces are replaced with
-        // %20, so other reserved characters pass through as they are.
+        // The nickname is escaped, so reserved characters in it stay part of the name.
         string realUrl = string.Format("http://www.qna.example/qna.php?id={0}&name={1}",
-            GlobalManager.instance.user.userId, GlobalManager.instance.user.nickname);
+            GlobalManager.instance.user.userId, Uri.EscapeDataString(GlobalManager.instance.user.nickname));
         webViewObject.LoadURL(realUrl.Replace(" ", "%20"));
         yield break;
     }
@@ -115,6 +115,7 @@ public class QnAWebView : MonoBehaviour
             Debug.Log(string.Format("CallFromJS[{0}, {1}]", msg, uijingi.ToString()));
             webViewObject.SetVisibility(false);
         }
+        isEnable = false;
     }
 
 

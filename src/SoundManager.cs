@@ -704,7 +704,7 @@ public class SoundManager : cSingleton<SoundManager> {
 
 
         BettingVoice.loop = false;
-        ResultVoice.volume = 1;
+        BettingVoice.volume = 1;
         BettingVoice.Play();
     }
 

@@ -12,7 +12,8 @@ public class TimeCheckLabel : MonoBehaviour
 		TimeLabel.text = str;
 		BackSprite.gameObject.SetActive(true);
 		
-		StartCoroutine(setoff());
+		StopCoroutine("setoff");
+		StartCoroutine("setoff");
 
 	}
 	IEnumerator setoff()
