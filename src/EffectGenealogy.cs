@@ -14,7 +14,7 @@ public class EffectGenealogy : MonoBehaviour
 
     public void Go(List<SutdaCard> cardlist, int depth)
     {
-        int valueScore = Genealogy.GetValueTreeGenealogy(cardlist);
+        int valueScore = Genealogy.GetValueThreeGenealogy(cardlist);
         int resultScore = Genealogy.GetHighScoreGenealogy(cardlist);
 
         if (resultScore < valueScore)

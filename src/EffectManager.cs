@@ -272,12 +272,12 @@ public class EffectManager : MonoBehaviour
             {
                 if (playerGenealogyDic == null)
                 {
-                    valueScore = Genealogy.GetValueTreeGenealogy(GlobalManager.instance.playersCardsDic[pos]);
+                    valueScore = Genealogy.GetValueThreeGenealogy(GlobalManager.instance.playersCardsDic[pos]);
                     resultScore = Genealogy.GetHighScoreGenealogy(GlobalManager.instance.playersCardsDic[pos]);
                 }
                 else
                 {
-                    valueScore = Genealogy.GetValueTreeGenealogy(playerGenealogyDic[pos]);
+                    valueScore = Genealogy.GetValueThreeGenealogy(playerGenealogyDic[pos]);
                     resultScore = Genealogy.GetHighScoreGenealogy(playerGenealogyDic[pos]);
                 }
 
@@ -381,7 +381,7 @@ public class EffectManager : MonoBehaviour
             }
             else
             {
-                int value = Genealogy.GetValueTreeGenealogy(posAndCards.Value);
+                int value = Genealogy.GetValueThreeGenealogy(posAndCards.Value);
                 int high = Genealogy.GetHighScoreGenealogy(posAndCards.Value);
                 if (highScore < value)
                     highScore = value;

@@ -183,7 +183,7 @@ public static class Genealogy
     /// The score of three cards that make a set (광, 고도리, 청단, 초단, 홍단), else 0; SelectGenealogy
     /// then offers the three pairs.
     /// </summary>
-    public static int GetValueTreeGenealogy(List<SutdaCard> cardlist)
+    public static int GetValueThreeGenealogy(List<SutdaCard> cardlist)
     {
         if (cardlist.Count != 3)
         {

@@ -115,7 +115,7 @@ public class GenealogyView : MonoBehaviour {
 			}
 			else if ( cards.Count == 3 )
 			{
-				int highScoreGenealogy = Genealogy.GetValueTreeGenealogy(cards);
+				int highScoreGenealogy = Genealogy.GetValueThreeGenealogy(cards);
 				int highScoreEqualCount = Genealogy.GetHighScoreGenealogy(cards);
 
 				// For three cards the higher of the two scoring methods is used.

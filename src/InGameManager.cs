@@ -1043,7 +1043,7 @@ public class InGameManager : MonoBehaviour
                     }
                     else
                     {
-                        // In Tree mode, a folded hand closes as a two-card hand in a tie or
+                        // In the 3-card mode, a folded hand closes as a two-card hand in a tie or
                         // four-nine rematch, or when it holds only two cards. Otherwise it closes
                         // as a three-card hand.
                         if (cSingleton<GlobalManager>.instance.rematch == RematchState.TIE ||

@@ -584,7 +584,7 @@ public class InGameUserSlot : MonoBehaviour
                     // TryGetValue overwrites the new list. If there is no entry for this position,
                     // list is null when passed on.
                     cSingleton<GlobalManager>.instance.playerGenealogyDict.TryGetValue(inGamePlayer.playerPosition, out list);
-                    val = Genealogy.GetValueTreeGenealogy(list);
+                    val = Genealogy.GetValueThreeGenealogy(list);
 
                     if (val < Genealogy.GetHighScoreGenealogy(list))
                         val = Genealogy.GetHighScoreGenealogy(list);
@@ -599,7 +599,7 @@ public class InGameUserSlot : MonoBehaviour
                     int val = 0;
                     List<SutdaCard> list = new List<SutdaCard>();
                     cSingleton<GlobalManager>.instance.playerGenealogyDict.TryGetValue(inGamePlayer.playerPosition, out list);
-                    val = Genealogy.GetValueTreeGenealogy(list);
+                    val = Genealogy.GetValueThreeGenealogy(list);
 
                     if (val < Genealogy.GetHighScoreGenealogy(list))
                         val = Genealogy.GetHighScoreGenealogy(list);
@@ -617,7 +617,7 @@ public class InGameUserSlot : MonoBehaviour
                     int val = 0;
                     List<SutdaCard> list = new List<SutdaCard>();
                     cSingleton<GlobalManager>.instance.playerGenealogyDict.TryGetValue(inGamePlayer.playerPosition, out list);
-                    val = Genealogy.GetValueTreeGenealogy(list);
+                    val = Genealogy.GetValueThreeGenealogy(list);
 
                     if (val < Genealogy.GetHighScoreGenealogy(list))
                         val = Genealogy.GetHighScoreGenealogy(list);
@@ -632,7 +632,7 @@ public class InGameUserSlot : MonoBehaviour
                     int val = 0;
                     List<SutdaCard> list = new List<SutdaCard>();
                     cSingleton<GlobalManager>.instance.playerGenealogyDict.TryGetValue(inGamePlayer.playerPosition, out list);
-                    val = Genealogy.GetValueTreeGenealogy(list);
+                    val = Genealogy.GetValueThreeGenealogy(list);
 
                     if (val < Genealogy.GetHighScoreGenealogy(list))
                         val = Genealogy.GetHighScoreGenealogy(list);

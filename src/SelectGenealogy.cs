@@ -69,8 +69,8 @@ public class SelectGenealogy : MonoBehaviour {
             });
         }
 
-        UIButton btnTreeGenealogySelect = genealogyTreeCard.select.GetComponent<UIButton>();
-        EventDelegate.Add(btnTreeGenealogySelect.onClick, () =>
+        UIButton btnThreeGenealogySelect = genealogyTreeCard.select.GetComponent<UIButton>();
+        EventDelegate.Add(btnThreeGenealogySelect.onClick, () =>
         {
             // Sends all three cards, and only when exactly three are held.
             if (cSingleton<GlobalManager>.instance.playersCardsDic.ContainsKey(cSingleton<GlobalManager>.instance.myPlayerPos))
@@ -110,7 +110,7 @@ public class SelectGenealogy : MonoBehaviour {
         List<SutdaCard> cards = cSingleton<GlobalManager>.instance.playersCardsDic[cSingleton<GlobalManager>.instance.myPlayerPos];
 
         // A result of 0 means no three-card combination, so the three possible pairs are offered.
-        int result = Genealogy.GetValueTreeGenealogy(cards);
+        int result = Genealogy.GetValueThreeGenealogy(cards);
         if (result == 0)
         {
             genealogyList.Clear();

@@ -779,7 +779,7 @@ namespace GameServer
             }
             if (cards.Count == 3)
             {
-                return Math.Max(Genealogy.GetValueTreeGenealogy(cards), Genealogy.GetHighScoreGenealogy(cards));
+                return Math.Max(Genealogy.GetValueThreeGenealogy(cards), Genealogy.GetHighScoreGenealogy(cards));
             }
             return Genealogy.GetValueGenealogy(cards[0], cards[1]);
         }
@@ -793,7 +793,7 @@ namespace GameServer
         // The best choice from three cards: all three when they make a set, else the best pair.
         List<Card> Best(List<Card> cards)
         {
-            if (Genealogy.GetValueTreeGenealogy(Sutda(cards)) > 0)
+            if (Genealogy.GetValueThreeGenealogy(Sutda(cards)) > 0)
             {
                 return new List<Card>(cards);
             }

@@ -69,12 +69,12 @@ namespace Game.Tests
             Genealogy.Init(false);
             // 광 of 1, 3 and 8: the set beats its own best pair, 3·8광땡.
             List<SutdaCard> set = new List<SutdaCard>() { C(8, 1), C(1, 1), C(3, 1) };
-            Assert.Equal("광봉", Name(Genealogy.GetValueTreeGenealogy(set)));
-            Assert.True(Genealogy.GetValueTreeGenealogy(set) > Genealogy.GetHighScoreGenealogy(set));
-            Assert.Equal("홍단봉", Name(Genealogy.GetValueTreeGenealogy(new List<SutdaCard>() { C(3, 2), C(2, 2), C(1, 2) })));
+            Assert.Equal("광봉", Name(Genealogy.GetValueThreeGenealogy(set)));
+            Assert.True(Genealogy.GetValueThreeGenealogy(set) > Genealogy.GetHighScoreGenealogy(set));
+            Assert.Equal("홍단봉", Name(Genealogy.GetValueThreeGenealogy(new List<SutdaCard>() { C(3, 2), C(2, 2), C(1, 2) })));
 
             List<SutdaCard> three = new List<SutdaCard>() { C(5, 2), C(3, 1), C(1, 1) };
-            Assert.Equal(0, Genealogy.GetValueTreeGenealogy(three));
+            Assert.Equal(0, Genealogy.GetValueThreeGenealogy(three));
             Assert.Equal(Pair(1, 1, 3, 1), Genealogy.GetHighScoreGenealogy(three));
 
             Assert.Equal(0, Genealogy.GetHighScoreGenealogy(new List<SutdaCard>() { C(5, 2) }));

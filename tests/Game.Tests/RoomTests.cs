@@ -202,7 +202,7 @@ namespace Game.Tests
             Assert.Contains("label " + Seat0 + "inGamePlayer/money: 101만\n", shown);
             Assert.Contains("label " + Seat1 + "inGamePlayer/money: 99만\n", shown);
             Assert.True(Table.Manager.inGameUserSlots[0].spWin.gameObject.activeSelf);
-            Assert.Contains("NormalGirl" + Genealogy.GetVoiceNum(Genealogy.GetValueTreeGenealogy(new List<SutdaCard> { Table.Card("1_2"), Table.Card("2_2"), Table.Card("3_2") })), Engine.PlayedClips);
+            Assert.Contains("NormalGirl" + Genealogy.GetVoiceNum(Genealogy.GetValueThreeGenealogy(new List<SutdaCard> { Table.Card("1_2"), Table.Card("2_2"), Table.Card("3_2") })), Engine.PlayedClips);
             Assert.Contains("VictoryEffect", Engine.PlayedClips);
 
             // The table clears, then the next hand is dealt.
