@@ -301,7 +301,7 @@ namespace Game.Tests
         [Fact]
         public void WhenIChooseNoHandInTimeTheServersChoiceClosesTheChooser()
         {
-            Commands game = Table.Seat(GameMode.NONE, times: t => t.SelectGenealogy = 1);
+            Commands game = Table.Seat(GameMode.NONE, deck: "1_1 5_1 3_2 6_1 9_1 7_1", times: t => t.SelectGenealogy = 1);
             CheckToTheChoice(game);
 
             Play.Shown(game, "button InGameManager/selectGenealogy/Pair0\n");
