@@ -47,8 +47,8 @@ public static class GameEventInfoResponseParameters
         foreach(GameEventInfo info in packet.infoList)
         {
             hash.Add(key++, info.kind);
-            hash.Add(key++, info.startTime.ToString("yyyy-MM-dd HH:mm:ss"));
-            hash.Add(key++, info.endTime.ToString("yyyy-MM-dd HH:mm:ss"));
+            hash.Add(key++, info.startTime.ToString(DataFormat.DATETIME));
+            hash.Add(key++, info.endTime.ToString(DataFormat.DATETIME));
         }
         return hash;
     }

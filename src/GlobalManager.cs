@@ -226,29 +226,29 @@ public class GlobalManager : cSingleton<GlobalManager>
     /// </summary>
     public void Init()
     {
-        int num = 1;
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_dia_1", "다이아 뭉치"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_dia_2", "작은 다이아 주머니"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_dia_3", "다이아 주머니"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_dia_4", "큰 다이아 주머니"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_dia_5", "작은 다이아 상자"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_dia_6", "큰 다이아 상자"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_dia_7", "거대한 다이아 상자"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_gold_1", "50억 골드"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_gold_2", "100억 골드"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_gold_3", "250억 골드"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_gold_4", "500억 골드"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_gold_5", "750억 골드"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_gold_6", "1000억 골드"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_fullreset_6", "전적 초기화"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("market_namechange_6", "닉네임 변경"));
+        int itemNo = 1;
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_dia_1", "다이아 뭉치"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_dia_2", "작은 다이아 주머니"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_dia_3", "다이아 주머니"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_dia_4", "큰 다이아 주머니"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_dia_5", "작은 다이아 상자"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_dia_6", "큰 다이아 상자"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_dia_7", "거대한 다이아 상자"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_gold_1", "50억 골드"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_gold_2", "100억 골드"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_gold_3", "250억 골드"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_gold_4", "500억 골드"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_gold_5", "750억 골드"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_gold_6", "1000억 골드"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_fullreset_6", "전적 초기화"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("market_namechange_6", "닉네임 변경"));
         // Entries 16 to 21 share one icon key and differ only by display name.
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("cashshop_bujuck", "일확천금 부적 10회"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("cashshop_bujuck", "일확천금 부적 20회"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("cashshop_bujuck", "일확천금 부적 50회"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("cashshop_bujuck", "일확천금 부적 100회"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("cashshop_bujuck", "일확천금 부적 200회"));
-        shopItemInfo.Add(num++, new KeyValuePair<string, string>("cashshop_bujuck", "일확천금 부적 500회"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("cashshop_bujuck", "일확천금 부적 10회"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("cashshop_bujuck", "일확천금 부적 20회"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("cashshop_bujuck", "일확천금 부적 50회"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("cashshop_bujuck", "일확천금 부적 100회"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("cashshop_bujuck", "일확천금 부적 200회"));
+        shopItemInfo.Add(itemNo++, new KeyValuePair<string, string>("cashshop_bujuck", "일확천금 부적 500회"));
 
         itemKindbyNameEndKey.Add(ItemKind.DIA, new KeyValuePair<string, string>("다이아", "diamond"));
         itemKindbyNameEndKey.Add(ItemKind.FREE_DIA, new KeyValuePair<string, string>("다이아", "diamond"));
@@ -257,13 +257,13 @@ public class GlobalManager : cSingleton<GlobalManager>
         itemKindbyNameEndKey.Add(ItemKind.SCORE_RESET, new KeyValuePair<string, string>("전적 초기화", "market_fullreset_6"));
         itemKindbyNameEndKey.Add(ItemKind.DOUBLE_TALISMAN, new KeyValuePair<string, string>("일확천금 부적", "cashshop_bujuck"));
 
-        int num3 = 1;
-        illustKeyDic.Add(num3++, "ingame_profile_man");
-        illustKeyDic.Add(num3++, "ingame_profile_women");
+        int illustNum = 1;
+        illustKeyDic.Add(illustNum++, "ingame_profile_man");
+        illustKeyDic.Add(illustNum++, "ingame_profile_women");
 
-        int num4 = 1;
-        atlasKeyDic.Add(num4++, "CardOrigin");
-        atlasKeyDic.Add(num4++, "Card");
+        int cardNum = 1;
+        atlasKeyDic.Add(cardNum++, "CardOrigin");
+        atlasKeyDic.Add(cardNum++, "Card");
     }
 
     /// <summary>

@@ -43,7 +43,7 @@ public static class InviteInfoResponseParameters
         hash.Add(key++, packet.message);
         hash.Add(key++, packet.inviteDay);
         // Times travel as text and are parsed back with Convert.ToDateTime.
-        hash.Add(key++, packet.inviteTime.ToString("yyyy-MM-dd HH:mm:ss"));
+        hash.Add(key++, packet.inviteTime.ToString(DataFormat.DATETIME));
         // Because keys are bytes, more than 83 items would wrap the key past 255 and overwrite
         // earlier entries.
         hash.Add(key++, packet.itemArray.Length);

@@ -19,17 +19,17 @@ public static class JoinRoomRequestParameters {
 	/// </summary>
 	public static JoinRoomRequest GetRequest(Dictionary<byte, object> element) {
 		byte key = 0;
-		JoinRoomRequest response = new JoinRoomRequest();
+		JoinRoomRequest request = new JoinRoomRequest();
 		if (element.ContainsKey(key)) {
-			response.userId = (int) element[key++];
+			request.userId = (int) element[key++];
 		}
 		if (element.ContainsKey(key)) {
-			response.kind = (RoomKind) element[key++];
+			request.kind = (RoomKind) element[key++];
 		}
 		if (element.ContainsKey(key)) {
-			response.mode = (GameMode) element[key++];
+			request.mode = (GameMode) element[key++];
 		}
-		return response;
+		return request;
 	}
 }
 /// <summary>

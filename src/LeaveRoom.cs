@@ -17,14 +17,14 @@ public static class LeaveRoomRequestParameters {
 	/// </summary>
 	public static LeaveRoomRequest GetRequest(Dictionary<byte, object> element) {
 		byte key = 0;
-		LeaveRoomRequest response = new LeaveRoomRequest();
+		LeaveRoomRequest request = new LeaveRoomRequest();
 		if (element.ContainsKey(key)) {
-			response.roomId = (int) element[key++];
+			request.roomId = (int) element[key++];
 		}
 		if (element.ContainsKey(key)) {
-			response.pos = (PlayerPosition) element[key++];
+			request.pos = (PlayerPosition) element[key++];
 		}
-		return response;
+		return request;
 	}
 }
 /// <summary>

@@ -37,7 +37,7 @@ public static class MailboxResponseParameters
             // Seconds are the finest unit kept, so any fraction of a second is lost in the round
             // trip. GetResponse parses this text back with Convert.ToDateTime, which uses the
             // current culture.
-            element.Add(key++, mailInfo.rcvTime.ToString("yyyy-MM-dd HH:mm:ss"));
+            element.Add(key++, mailInfo.rcvTime.ToString(DataFormat.DATETIME));
             element.Add(key++, mailInfo.title);
             element.Add(key++, mailInfo.content);
             element.Add(key++, mailInfo.hasRead);
@@ -324,7 +324,7 @@ public static class GiftboxResponseParameters
             element.Add(key++, gift.itemCnt);
             // This uses the same seconds-precision text format as the other dates, parsed back
             // with Convert.ToDateTime.
-            element.Add(key++, gift.endTime.ToString("yyyy-MM-dd HH:mm:ss"));
+            element.Add(key++, gift.endTime.ToString(DataFormat.DATETIME));
         }
 
         return element;
@@ -501,7 +501,7 @@ public static class AttendInfoResponseParameters
         // The layout is result, message, attendDay, attendTime, then the itemArray count and its
         // triples, then the lastArray count and its triples. GetResponse depends on this order.
         element.Add(key++, packet.attendDay);
-        element.Add(key++, packet.attendTime.ToString("yyyy-MM-dd HH:mm:ss"));
+        element.Add(key++, packet.attendTime.ToString(DataFormat.DATETIME));
         // Neither array may be null. Each item takes three keys, so the total 6 + 3 × (items +
         // last) must stay within 256 keys.
         element.Add(key++, packet.itemArray.Length);
@@ -685,7 +685,7 @@ public static class AdsRewardInfoResponseParameters
         element.Add(key++, packet.rewardCnt);
         // rewardTime travels as seconds-precision text and is parsed back with Convert.ToDateTime
         // in the current culture.
-        element.Add(key++, packet.rewardTime.ToString("yyyy-MM-dd HH:mm:ss"));
+        element.Add(key++, packet.rewardTime.ToString(DataFormat.DATETIME));
 
         return element;
     }

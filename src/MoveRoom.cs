@@ -20,20 +20,20 @@ public static class MoveRoomRequestParameters {
 	/// </summary>
 	public static MoveRoomRequest GetRequest(Dictionary<byte, object> element) {
 		byte key = 0;
-		MoveRoomRequest response = new MoveRoomRequest();
+		MoveRoomRequest request = new MoveRoomRequest();
 		if (element.ContainsKey(key)) {
-			response.userId = (int) element[key++];
+			request.userId = (int) element[key++];
 		}
 		if (element.ContainsKey(key)) {
-			response.kind = (RoomKind) element[key++];
+			request.kind = (RoomKind) element[key++];
 		}
 		if (element.ContainsKey(key)) {
-			response.mode = (GameMode) element[key++];
+			request.mode = (GameMode) element[key++];
 		}
 		if (element.ContainsKey(key)) {
-			response.pos = (PlayerPosition) element[key++];
+			request.pos = (PlayerPosition) element[key++];
 		}
-		return response;
+		return request;
 	}
 }
 /// <summary>

@@ -16,18 +16,18 @@ public static class OpenCardAllResponseParameters
         // The player count goes first so the reader knows how many key, count and card groups
         // follow.
         parameters.Add(parameterIndex++, packet.playerGeneaologyDict.Count);
-        foreach (KeyValuePair<PlayerPosition, List<Card>> element in packet.playerGeneaologyDict)
+        foreach (KeyValuePair<PlayerPosition, List<Card>> pair in packet.playerGeneaologyDict)
         {
-            parameters.Add(parameterIndex++, element.Key);
+            parameters.Add(parameterIndex++, pair.Key);
             // Each card takes three keys, so two players with two cards each fill keys 0 to 15.
-            parameters.Add(parameterIndex++, element.Value.Count);
-            foreach (Card element2 in element.Value)
+            parameters.Add(parameterIndex++, pair.Value.Count);
+            foreach (Card card in pair.Value)
             {
                 // Keys are bytes, so the whole list must stay under 256 entries or the index wraps
                 // and Add throws on a duplicate key.
-                parameters.Add(parameterIndex++, element2.month);
-                parameters.Add(parameterIndex++, element2.pattern);
-                parameters.Add(parameterIndex++, element2.isOpened);
+                parameters.Add(parameterIndex++, card.month);
+                parameters.Add(parameterIndex++, card.pattern);
+                parameters.Add(parameterIndex++, card.isOpened);
             }
         }
         return parameters;
@@ -47,13 +47,13 @@ public static class OpenCardAllResponseParameters
         {
             packet.playerGeneaologyDict = new Dictionary<PlayerPosition, List<Card>>();
             // The casts must match the boxed types written; an int read as long throws.
-            int count = (int)element[parameterIndex++];
-            for (int i = 0; i < count; i++)
+            int playerCount = (int)element[parameterIndex++];
+            for (int i = 0; i < playerCount; i++)
             {
                 PlayerPosition key = (PlayerPosition)element[parameterIndex++];
                 List<Card> value = new List<Card>();
-                int count2 = (int)element[parameterIndex++];
-                for (int j = 0; j < count2; j++)
+                int cardCount = (int)element[parameterIndex++];
+                for (int j = 0; j < cardCount; j++)
                 {
                     Card item = new Card
                     {

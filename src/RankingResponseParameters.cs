@@ -16,8 +16,7 @@ public static class RankingResponseParameters
         parameters.Add(parameterIndex++, packet.myRank);
         // rankArray must not be null; a null array throws here.
         parameters.Add(parameterIndex++, packet.rankArray.Length);
-        RankInfo[] rankArray = packet.rankArray;
-        foreach (RankInfo rankInfo in rankArray)
+        foreach (RankInfo rankInfo in packet.rankArray)
         {
             // With ten entries the last entry ends at key 44, and each entry adds four keys, so
             // the list must stay under 256 keys.
@@ -52,9 +51,9 @@ public static class RankingResponseParameters
         // Without the count key, rankArray stays null instead of becoming an empty array.
         if (element.ContainsKey(parameterIndex))
         {
-            int num = (int)element[parameterIndex++];
-            packet.rankArray = new RankInfo[num];
-            for (int i = 0; i < num; i++)
+            int rankCount = (int)element[parameterIndex++];
+            packet.rankArray = new RankInfo[rankCount];
+            for (int i = 0; i < rankCount; i++)
             {
                 RankInfo rankInfo = new RankInfo();
                 rankInfo.illustNum = (int)element[parameterIndex++];

@@ -13,13 +13,13 @@ public static class ReadyForGameRequestParameters {
 	}
 	public static ReadyForGameRequest GetRequest(Dictionary<byte, object> element) {
 		byte key = 0;
-		ReadyForGameRequest response = new ReadyForGameRequest();
+		ReadyForGameRequest request = new ReadyForGameRequest();
 		if (element.ContainsKey(key)) {
-			response.roomId = (int) element[key++];
+			request.roomId = (int) element[key++];
 		}
 		if (element.ContainsKey(key)) {
-			response.pos = (PlayerPosition) element[key++];
+			request.pos = (PlayerPosition) element[key++];
 		}
-		return response;
+		return request;
 	}
 }

@@ -13,13 +13,13 @@ public static class RejoinRoomRequestParameters {
 	}
 	public static RejoinRoomRequest GetRequest(Dictionary<byte, object> element) {
 		byte key = 0;
-		RejoinRoomRequest response = new RejoinRoomRequest();
+		RejoinRoomRequest request = new RejoinRoomRequest();
 		if (element.ContainsKey(key)) {
-			response.userId = (int) element[key++];
+			request.userId = (int) element[key++];
 		}
 		if (element.ContainsKey(key)) {
-			response.roomId = (int) element[key++];
+			request.roomId = (int) element[key++];
 		}
-		return response;
+		return request;
 	}
 }

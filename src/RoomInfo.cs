@@ -13,14 +13,14 @@ public static class RoomInfoRequestParameters {
 	}
 	public static RoomInfoRequest GetRequest(Dictionary<byte, object> element) {
 		byte key = 0;
-		RoomInfoRequest response = new RoomInfoRequest();
+		RoomInfoRequest request = new RoomInfoRequest();
 		if (element.ContainsKey(key)) {
-			response.userId = (int) element[key++];
+			request.userId = (int) element[key++];
 		}
 		if (element.ContainsKey(key)) {
-			response.roomId = (int) element[key++];
+			request.roomId = (int) element[key++];
 		}
-		return response;
+		return request;
 	}
 }
 public static class RoomInfoResponseParameters {
@@ -63,10 +63,10 @@ public static class RoomInfoResponseParameters {
 		foreach (KeyValuePair<PlayerPosition, List<Card>> element in packet.playerCardDict) {
 			parameters.Add(key++, element.Key);
 			parameters.Add(key++, element.Value.Count);
-			foreach (Card k in element.Value) {
-				parameters.Add(key++, k.month);
-				parameters.Add(key++, k.pattern);
-				parameters.Add(key++, k.isOpened);
+			foreach (Card card in element.Value) {
+				parameters.Add(key++, card.month);
+				parameters.Add(key++, card.pattern);
+				parameters.Add(key++, card.isOpened);
 			}
 		}
 		parameters.Add(key++, packet.ingameEventDict.Count);

@@ -15,16 +15,16 @@ public static class ScoreResponseParameters
         // Each score contributes 2 + 2×(pairs) keys after this count, so the keys are limited to
         // 256 in all; for example, 3 scores with 2 pairs each use 3 + 3×(2 + 4) = 21 keys.
         parameters.Add(index++, packet.scoreArray.Length);
-        foreach (SimpleScore i in packet.scoreArray)
+        foreach (SimpleScore score in packet.scoreArray)
         {
             // The text form drops fractional seconds, so a round trip through GetResponse keeps
             // whole seconds only.
-            parameters.Add(index++, i.gameTime.ToString("yyyy-MM-dd HH:mm:ss"));
-            parameters.Add(index++, i.nsArray.Length);
-            foreach (NickAndSum j in i.nsArray)
+            parameters.Add(index++, score.gameTime.ToString(DataFormat.DATETIME));
+            parameters.Add(index++, score.nsArray.Length);
+            foreach (NickAndSum nickAndSum in score.nsArray)
             {
-                parameters.Add(index++, j.nickname);
-                parameters.Add(index++, j.sum);
+                parameters.Add(index++, nickAndSum.nickname);
+                parameters.Add(index++, nickAndSum.sum);
             }
         }
         return parameters;
@@ -42,17 +42,17 @@ public static class ScoreResponseParameters
         {
             // Once the count is read, the nested entries are read without key checks, so a list
             // shorter than the counts throws when a key is absent.
-            int count0 = (int)element[index++];
-            response.scoreArray = new SimpleScore[count0];
-            for (int i = 0; i < count0; i++)
+            int scoreCount = (int)element[index++];
+            response.scoreArray = new SimpleScore[scoreCount];
+            for (int i = 0; i < scoreCount; i++)
             {
                 SimpleScore simpleScore = new SimpleScore
                 {
                     gameTime = System.Convert.ToDateTime((string) element[index++])
                 };
-                int count1 = (int)element[index++];
-                simpleScore.nsArray = new NickAndSum[count1];
-                for (int j = 0; j < count1; j++)
+                int nickAndSumCount = (int)element[index++];
+                simpleScore.nsArray = new NickAndSum[nickAndSumCount];
+                for (int j = 0; j < nickAndSumCount; j++)
                 {
                     NickAndSum nickAndSum = new NickAndSum
                     {

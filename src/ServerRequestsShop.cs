@@ -31,15 +31,15 @@ public static class StoreInfoResponseParameters
         // byte-keyed list; a 37th item would wrap the index back to 0, and Add would throw on the
         // duplicate key.
         parameters.Add(index++, packet.itemArray.Length);
-        foreach (var i in packet.itemArray)
+        foreach (var item in packet.itemArray)
         {
-            parameters.Add(index++, i.itemNo);
-            parameters.Add(index++, i.kind);
-            parameters.Add(index++, i.count1);
-            parameters.Add(index++, i.count2);
-            parameters.Add(index++, i.price);
-            parameters.Add(index++, i.productId);
-            parameters.Add(index++, i.bonusCount);
+            parameters.Add(index++, item.itemNo);
+            parameters.Add(index++, item.kind);
+            parameters.Add(index++, item.count1);
+            parameters.Add(index++, item.count2);
+            parameters.Add(index++, item.price);
+            parameters.Add(index++, item.productId);
+            parameters.Add(index++, item.bonusCount);
         }
         return parameters;
     }
@@ -54,11 +54,11 @@ public static class StoreInfoResponseParameters
         {
             // The seven item fields are read in exactly the order they are written and with no key
             // checks, so writer and reader must list them identically.
-            int count0 = (int)element[index++];
+            int itemCount = (int)element[index++];
             // With no count key the array stays null, not empty, and callers that loop over it
             // must check for null.
-            response.itemArray = new StoreItem[count0];
-            for (int i = 0; i < count0; i++)
+            response.itemArray = new StoreItem[itemCount];
+            for (int i = 0; i < itemCount; i++)
             {
                 StoreItem storeItem = new StoreItem
                 {

@@ -18,11 +18,11 @@ public static class StartRematchGameResponseParameters
             // Each card adds three keys after its player's key and count, the same layout as the
             // reveal packet.
             parameters.Add(parameterIndex++, element.Value.Count);
-            foreach (Card element2 in element.Value)
+            foreach (Card card in element.Value)
             {
-                parameters.Add(parameterIndex++, element2.month);
-                parameters.Add(parameterIndex++, element2.pattern);
-                parameters.Add(parameterIndex++, element2.isOpened);
+                parameters.Add(parameterIndex++, card.month);
+                parameters.Add(parameterIndex++, card.pattern);
+                parameters.Add(parameterIndex++, card.isOpened);
             }
         }
         // firstPos lands after all the card keys, so its key depends on how many cards were dealt.
@@ -50,8 +50,8 @@ public static class StartRematchGameResponseParameters
             {
                 PlayerPosition key = (PlayerPosition)element[parameterIndex++];
                 List<Card> value = new List<Card>();
-                int count2 = (int)element[parameterIndex++];
-                for (int j = 0; j < count2; j++)
+                int cardCount = (int)element[parameterIndex++];
+                for (int j = 0; j < cardCount; j++)
                 {
                     Card item = new Card
                     {
