@@ -16,7 +16,7 @@ public class GenealogyView : MonoBehaviour {
 	public void Init()
 	{
 		// The first child label acts as the template that is cloned for every other rank.
-		UILabel obj = GetComponentInChildren<UILabel>();
+		UILabel templateLabel = GetComponentInChildren<UILabel>();
         if(cSingleton<GlobalManager>.instance.gameMode == GameMode.GODORI)
             genealogyList = Genealogy_Godori.listGenealogy;
         else
@@ -35,7 +35,7 @@ public class GenealogyView : MonoBehaviour {
 		// Starts at 1 because the template already supplies the first row.
 		for ( int i = 1; i < genealogyList.Count; i++ )
 		{
-			GameObject gObj = Instantiate(obj.gameObject, obj.transform.parent);
+			GameObject gObj = Instantiate(templateLabel.gameObject, templateLabel.transform.parent);
 			instObjList.Add(gObj);
 		}
 
@@ -102,35 +102,35 @@ public class GenealogyView : MonoBehaviour {
 	private int GetPriorityCalcIndex()
 	{
 		List<SutdaCard> cards = cSingleton<GlobalManager>.instance.playersCardsDic[cSingleton<GlobalManager>.instance.myPlayerPos];
-		int val = 0;
+		int score = 0;
 		if (cSingleton<GlobalManager>.instance.gameMode == GameMode.GODORI)
 		{
-			val = Genealogy_Godori.GetValueGenealogy(cards);
+			score = Genealogy_Godori.GetValueGenealogy(cards);
 		}
 		else
 		{
 			if ( cards.Count == 2 )
 			{
-				val = Genealogy.GetValueGenealogy(cards[0], cards[1]);
+				score = Genealogy.GetValueGenealogy(cards[0], cards[1]);
 			}
 			else if ( cards.Count == 3 )
 			{
-				int highScoreGenealogy = Genealogy.GetValueThreeGenealogy(cards);
-				int highScoreEqualCount = Genealogy.GetHighScoreGenealogy(cards);
+				int setScore = Genealogy.GetValueThreeGenealogy(cards);
+				int pairScore = Genealogy.GetHighScoreGenealogy(cards);
 
 				// For three cards the higher of the two scoring methods is used.
-				val = highScoreGenealogy;
+				score = setScore;
 
-				if ( highScoreGenealogy < highScoreEqualCount )
+				if ( setScore < pairScore )
 				{
-					val = highScoreEqualCount;
+					score = pairScore;
 				}
 			}
 		}
 
 		for ( int i = 0; i < genealogyList.Count; i++ )
 		{
-			if ( val == genealogyList[i].score )
+			if ( score == genealogyList[i].score )
 			{
 				return i;
 			}

@@ -109,23 +109,23 @@ public static class Genealogy_Godori
         listGenealogy.Add(new GenealogyData(gn--, "망통", "score_1"));
         // Voice numbers are assigned from the weakest rank upward, starting at 0 for 망통, with two
         // extra jumps inserted partway up.
-        int mValue = 0;
+        int voiceNum = 0;
         for (int i = listGenealogy.Count - 1; i >= 0; i--)
         {
             // Entering index 57 skips one extra voice number, so the entry there gets one more
             // than its predecessor would suggest.
             if (i == 57)
             {
-                mValue = mValue + 1;
+                voiceNum = voiceNum + 1;
             }
             // Entering index 53 skips seven voice numbers; shifting entries in the list moves
             // which ranks these jumps land on.
             if (i == 53)
             {
-                mValue = mValue + 7;
+                voiceNum = voiceNum + 7;
             }
-            listGenealogy[i].soundKey = mValue;
-            mValue = mValue + 1;
+            listGenealogy[i].soundKey = voiceNum;
+            voiceNum = voiceNum + 1;
         }
     }
     /// <summary>
@@ -186,15 +186,15 @@ public static class Genealogy_Godori
     /// </summary>
     private static int MonthEqualCount(List<SutdaCard> list, int month)
     {
-        int max = 0;
+        int count = 0;
         for (int i = 1; i <= 4; i++)//각패턴에서 월이 일치하는지 확인.
         {
             if (list.Find(x => x.month == month && x.pattern == i) != null)
             {
-                max++;
+                count++;
             }
         }
-        return max;
+        return count;
     }
 
     /// <summary>
@@ -234,11 +234,11 @@ public static class Genealogy_Godori
         }
         // When several three-card sets are present, each claims its cards and the highest ranked
         // counts.
-        int val = 0;
+        int setScore = 0;
         //GD 광봉
         if (FindCardToBool(cards, 1, 1) && FindCardToBool(cards, 3, 1) && FindCardToBool(cards, 8, 1))
         {
-            val = GetNameToScore("광봉");
+            setScore = GetNameToScore("광봉");
             RemoveCard(cards, 1, 1);
             RemoveCard(cards, 3, 1);
             RemoveCard(cards, 8, 1);
@@ -246,7 +246,7 @@ public static class Genealogy_Godori
         //GD 고도리 고도리
         if (FindCardToBool(cards, 2, 1) && FindCardToBool(cards,4,1) && FindCardToBool(cards,8,2))
         {
-            val = Math.Max(val, GetNameToScore("고도리봉"));
+            setScore = Math.Max(setScore, GetNameToScore("고도리봉"));
             RemoveCard(cards, 2, 1);
             RemoveCard(cards, 4, 1);
             RemoveCard(cards, 8, 2);
@@ -254,7 +254,7 @@ public static class Genealogy_Godori
         //GD 청단 청단
         if (FindCardToBool(cards, 6, 2) && FindCardToBool(cards, 9, 2) && FindCardToBool(cards, 10, 2))
         {
-            val = Math.Max(val, GetNameToScore("청단봉"));
+            setScore = Math.Max(setScore, GetNameToScore("청단봉"));
             RemoveCard(cards, 6, 2);
             RemoveCard(cards, 9, 2);
             RemoveCard(cards, 10, 2);
@@ -262,7 +262,7 @@ public static class Genealogy_Godori
         //GD 초단 초단
         if (FindCardToBool(cards, 4, 2) && FindCardToBool(cards, 5, 2) && FindCardToBool(cards, 7, 2))
         {
-            val = Math.Max(val, GetNameToScore("초단봉"));
+            setScore = Math.Max(setScore, GetNameToScore("초단봉"));
             RemoveCard(cards, 4, 2);
             RemoveCard(cards, 5, 2);
             RemoveCard(cards, 7, 2);
@@ -270,13 +270,13 @@ public static class Genealogy_Godori
         //GD 홍단 홍단
         if (FindCardToBool(cards, 1, 2) && FindCardToBool(cards, 2, 2) && FindCardToBool(cards, 3, 2))
         {
-            val = Math.Max(val, GetNameToScore("홍단봉"));
+            setScore = Math.Max(setScore, GetNameToScore("홍단봉"));
             RemoveCard(cards, 1, 2);
             RemoveCard(cards, 2, 2);
             RemoveCard(cards, 3, 2);
         }
         //GD 장 9 8 7 6 5 4 3 2 1 같은 월 3장
-        if (val == 0)
+        if (setScore == 0)
         {
             for (int i = 10; i > 0; i--)
             {
@@ -284,11 +284,11 @@ public static class Genealogy_Godori
                 {
                     if (i == 10)
                     {
-                        val = GetNameToScore("장봉");
+                        setScore = GetNameToScore("장봉");
                     }
                     else
                     {
-                        val = GetNameToScore(i + "봉");
+                        setScore = GetNameToScore(i + "봉");
                     }
                     for (int j = 1; j <= 4; j++)
                     {
@@ -299,30 +299,30 @@ public static class Genealogy_Godori
             }
         }
         // Pairs are evaluated on the cards left after the 봉 removal.
-        int sVal = 0;
+        int pairScore = 0;
         //GD 3·8광땡 1·8광땡 1·3광땡
         if (FindCardToBool(cards, 3, 1) && FindCardToBool(cards, 8, 1))
         {
-            sVal = GetNameToScore("3·8광땡");
+            pairScore = GetNameToScore("3·8광땡");
             RemoveCard(cards, 3, 1);
             RemoveCard(cards, 8, 1);
         }
         else if (FindCardToBool(cards, 1, 1) && FindCardToBool(cards, 8, 1))
         {
-            sVal = GetNameToScore("1·8광땡");
+            pairScore = GetNameToScore("1·8광땡");
             RemoveCard(cards, 1, 1);
             RemoveCard(cards, 8, 1);
         }
         else if (FindCardToBool(cards, 1, 1) && FindCardToBool(cards, 3, 1))
         {
-            sVal = GetNameToScore("1·3광땡");
+            pairScore = GetNameToScore("1·3광땡");
             RemoveCard(cards, 1, 1);
             RemoveCard(cards, 3, 1);
         }
         // tntChk records the month of the pair so a second, lower pair can be looked for; 0 means
         // the pair was a bright pair.
         int tntChk = 0;
-        if (sVal == 0)
+        if (pairScore == 0)
         {
             for (int i = 10; i > 0; i--)
             {
@@ -330,11 +330,11 @@ public static class Genealogy_Godori
                 {
                     if (i == 10)
                     {
-                        sVal = GetNameToScore("장땡");
+                        pairScore = GetNameToScore("장땡");
                     }
                     else
                     {
-                        sVal = GetNameToScore(i + "땡");
+                        pairScore = GetNameToScore(i + "땡");
                     }
                     for (int j = 1; j <= 4; j++)
                     {
@@ -347,17 +347,16 @@ public static class Genealogy_Godori
         }
         // A 봉 plus a pair scores 15 above the 봉 alone; for example 광봉 (65) plus a pair gives 80,
         // the 광집 score, matching the 집 block which sits 15 entries above the 봉 block.
-        if (val != 0 && sVal != 0)
+        if (setScore != 0 && pairScore != 0)
         {
-            int v = val + 15;
-            return v;
+            return setScore + 15;
         }
-        else if (val != 0)
+        else if (setScore != 0)
         {
-            return val;
+            return setScore;
         }
-        int tVal = 0;
-        if (sVal != 0)
+        int twoPairScore = 0;
+        if (pairScore != 0)
         {
             // A bright pair is treated as month 11, so any plain pair among months 1 to 10 counts
             // as the second pair of 광땡땡.
@@ -373,27 +372,27 @@ public static class Genealogy_Godori
                 {
                     if (tntChk == 11)
                     {
-                        tVal = GetNameToScore("광땡땡");
+                        twoPairScore = GetNameToScore("광땡땡");
                     }
                     else if (tntChk == 10)
                     {
-                        tVal = GetNameToScore("장땡땡");
+                        twoPairScore = GetNameToScore("장땡땡");
                     }
                     else
                     {
-                        tVal = GetNameToScore(tntChk + "땡땡");
+                        twoPairScore = GetNameToScore(tntChk + "땡땡");
                     }
                     break;
                 }
             }
         }
-        if (tVal != 0)
+        if (twoPairScore != 0)
         {
-            return tVal;
+            return twoPairScore;
         }
-        if (sVal != 0)
+        if (pairScore != 0)
         {
-            return sVal;
+            return pairScore;
         }
         //GD 알리 
         if (FindCardToBool(cards, 1, 0) && FindCardToBool(cards, 2, 0))
