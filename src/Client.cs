@@ -177,7 +177,7 @@ public class Client : IPhotonPeerListener
     /// <summary>
     /// Stores the callback, replacing any earlier one; passing null clears it.
     /// </summary>
-    public void DisConnectNetWork(DISCONNECTNETWORK disconnect)
+    public void SetDisConnectNetwork(DISCONNECTNETWORK disconnect)
     {
         DisConnectNetwork = disconnect;
     }

@@ -32,7 +32,7 @@ public class ClientPeer : cSingleton<ClientPeer>
             client.DebugReturn(DebugLevel.INFO, string.Format("Connecting to server at {0} using TCP", address));
             client.peer.Connect(address, "Master");
             client.Run();
-            client.DisConnectNetWork(DisConnectServer);
+            client.SetDisConnectNetwork(DisConnectServer);
             client.SetDisConnectByServer(DisConnectServer);
         }
     }
@@ -91,10 +91,10 @@ public class ClientPeer : cSingleton<ClientPeer>
     {
         // A false return from OpCustom marks the connection lost; the scene's connection check
         // then shows the disconnect popup.
-        bool argIsSuccess = client.peer.OpCustom((byte)opCode, parameters, true);
-        Debug.Log(string.Format("SendOperation() : {0}, {1}", opCode, argIsSuccess));
+        bool isSent = client.peer.OpCustom((byte)opCode, parameters, true);
+        Debug.Log(string.Format("SendOperation() : {0}, {1}", opCode, isSent));
         
-        if (!argIsSuccess)
+        if (!isSent)
         {
             cSingleton<GlobalManager>.instance.Isconnect = false;
         }

@@ -86,14 +86,14 @@ public class FaceBookManager : cSingleton<FaceBookManager>
             FB.LogOut();
         }
 
-        StartCoroutine(LoginSceneSingoutGoogle());
+        StartCoroutine(LoginSceneSignOutFacebook());
     }
 
     /// <summary>
     /// Waits each frame until Facebook reports logged out, then shows the retry popup only in the
     /// Login scene.
     /// </summary>
-    IEnumerator LoginSceneSingoutGoogle()
+    IEnumerator LoginSceneSignOutFacebook()
     {
         while (true)
         {

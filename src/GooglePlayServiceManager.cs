@@ -46,7 +46,7 @@ public class GooglePlayServiceManager : cSingleton<GooglePlayServiceManager>
     /// </summary>
     public void OnClickSignIn()
     {
-        // The loading overlay is removed only on failure, in LoginSceneSingoutGoogle; on success
+        // The loading overlay is removed only on failure, in LoginSceneSignOutGoogle; on success
         // it stays up until something else closes it.
         GlobalManager.instance.CreateLoading();
         Social.localUser.Authenticate((bool success) =>
@@ -57,17 +57,17 @@ public class GooglePlayServiceManager : cSingleton<GooglePlayServiceManager>
                 // once.
                 PlayGamesPlatform.Instance.GetAnotherServerAuthCode(true, (string auth) =>
                 {
-                    string accessToken = string.Empty;
+                    string authCode = string.Empty;
                     LoginRequest request = new LoginRequest();
 
-                    accessToken = auth;
+                    authCode = auth;
 
                     GlobalManager.instance.user.UserEmail = PlayGamesPlatform.Instance.GetUserEmail();
                     request.idType = IdType.GOOGLE;
                     // LoginType is set before the server confirms the login, as in the Facebook
                     // flow.
                     GlobalManager.instance.user.LoginType = request.idType;
-                    request.authCode = accessToken;
+                    request.authCode = authCode;
                     request.version = GlobalManager.instance.dVersion;
                     Dictionary<byte, object> packet = LoginRequestParameters.GetParameters(request);
                     ClientPeer.instance.SendOperation(OperationCode.Login, packet);
@@ -96,14 +96,14 @@ public class GooglePlayServiceManager : cSingleton<GooglePlayServiceManager>
         {
             PlayGamesPlatform.Instance.SignOut();
         }
-        StartCoroutine(LoginSceneSingoutGoogle());
+        StartCoroutine(LoginSceneSignOutGoogle());
     }
 
     /// <summary>
     ///  로그아웃이 되었는지 확인
     /// </summary>
     /// <returns></returns>
-    IEnumerator LoginSceneSingoutGoogle()
+    IEnumerator LoginSceneSignOutGoogle()
     {
         // Hides the loading overlay first, so a failed sign-in does not leave it on screen.
         GlobalManager.instance.OffLoading();

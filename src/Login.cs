@@ -61,8 +61,8 @@ public class Login : MonoBehaviour
        
         if (cSingleton<GlobalManager>.instance.isDisconnected) //게임중 연결이끊어지면 로그인씬도 연결끊김 팝업이 나오게 
         {
-            CommonPopup coRuleConfirmPopUp = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
-            coRuleConfirmPopUp.Init(CommonPopup.PopupType.OneButton, "연결 끊김", cSingleton<GlobalManager>.instance.strDisconnected,
+            CommonPopup disconnectPopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
+            disconnectPopup.Init(CommonPopup.PopupType.OneButton, "연결 끊김", cSingleton<GlobalManager>.instance.strDisconnected,
             delegate
             {
                 cSingleton<ClientPeer>.instance.Disconnect();
@@ -224,30 +224,30 @@ public class Login : MonoBehaviour
         switch (message)
         {
             case ErrorMessage.AUTH_FAILED:
-                CommonPopup argPopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
-                argPopup.Init(CommonPopup.PopupType.OneButton, "인증실패", "로그인 인증에 실패하였습니다.\n게임을 재실행해 주세요.", () => QuitCommon());
+                CommonPopup authFailedPopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
+                authFailedPopup.Init(CommonPopup.PopupType.OneButton, "인증실패", "로그인 인증에 실패하였습니다.\n게임을 재실행해 주세요.", () => QuitCommon());
                 break;
             case ErrorMessage.WRONG_ID:
-                CommonPopup argPopup2 = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
-                argPopup2.Init(CommonPopup.PopupType.OneButton, "잘못된 아이디", "잘못된 아이디로 로그인하였습니다.", () => LoginSceneLogout());
+                CommonPopup wrongIdPopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
+                wrongIdPopup.Init(CommonPopup.PopupType.OneButton, "잘못된 아이디", "잘못된 아이디로 로그인하였습니다.", () => LoginSceneLogout());
                 break;
             case ErrorMessage.BLOCKED_SERVER:
-                CommonPopup argPopup3 = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
-                argPopup3.Init(CommonPopup.PopupType.OneButton, "서버 점검", servermessage, () => QuitCommon());
+                CommonPopup blockedServerPopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
+                blockedServerPopup.Init(CommonPopup.PopupType.OneButton, "서버 점검", servermessage, () => QuitCommon());
                 break;
             case ErrorMessage.BLOCKED_USER:
-                convertTime = System.Convert.ToDateTime(datetime).ToString(cultureInfo);
-                CommonPopup argPopup4 = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
-                argPopup4.Init(CommonPopup.PopupType.OneButton, "차단된 아이디", "차단된 계정입니다.\n해제시간:" + convertTime, () => QuitCommon());
+                convertTime = datetime.ToString(cultureInfo);
+                CommonPopup blockedUserPopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
+                blockedUserPopup.Init(CommonPopup.PopupType.OneButton, "차단된 아이디", "차단된 계정입니다.\n해제시간:" + convertTime, () => QuitCommon());
                 break;
             case ErrorMessage.LOSSGOLD_IS_OVER:
-                convertTime = System.Convert.ToDateTime(datetime).ToString(cultureInfo);
-                CommonPopup argPopup5 = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
-                argPopup5.Init(CommonPopup.PopupType.OneButton, "일일골드손실 초과", "일일 손실 골드가 초과하여 24시간 동안 로그인할 수 없습니다.\n해제시간:" + convertTime, () => QuitCommon());
+                convertTime = datetime.ToString(cultureInfo);
+                CommonPopup lossGoldOverPopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
+                lossGoldOverPopup.Init(CommonPopup.PopupType.OneButton, "일일골드손실 초과", "일일 손실 골드가 초과하여 24시간 동안 로그인할 수 없습니다.\n해제시간:" + convertTime, () => QuitCommon());
                 break;
             case ErrorMessage.LOW_VERSION:
-                CommonPopup argPopup6 = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
-                argPopup6.Init(CommonPopup.PopupType.OneButton, "버전 낮음", "게임 버전이 낮아 다운로드 페이지로 이동합니다.\n간혈적으로 마켓에 등록된 버전이 맞지않는경우 \n직접 새로고침을해야 합니다.", () => SixSutdaURL()); 
+                CommonPopup lowVersionPopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
+                lowVersionPopup.Init(CommonPopup.PopupType.OneButton, "버전 낮음", "게임 버전이 낮아 다운로드 페이지로 이동합니다.\n간혈적으로 마켓에 등록된 버전이 맞지않는경우 \n직접 새로고침을해야 합니다.", () => SixSutdaURL()); 
                 break;
         }
     }
@@ -310,12 +310,12 @@ public class Login : MonoBehaviour
                     switch (response.message)
                     {
                         case ErrorMessage.WRONG_NICKNAME:
-                            CommonPopup argPopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
-                            argPopup.Init(CommonPopup.PopupType.OneButton, "잘못된 형식", "영문, 한글 이나 숫자포함(2~12자).", null);
+                            CommonPopup wrongNicknamePopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
+                            wrongNicknamePopup.Init(CommonPopup.PopupType.OneButton, "잘못된 형식", "영문, 한글 이나 숫자포함(2~12자).", null);
                             break;
                         case ErrorMessage.ALREADY_EXISTS:
-                            CommonPopup argPopup2 = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
-                            argPopup2.Init(CommonPopup.PopupType.OneButton, "중복된 닉네임", "중복된 닉네임 입니다.", null);
+                            CommonPopup duplicateNicknamePopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
+                            duplicateNicknamePopup.Init(CommonPopup.PopupType.OneButton, "중복된 닉네임", "중복된 닉네임 입니다.", null);
                             break;
                     }
                     break;
@@ -474,8 +474,8 @@ public class Login : MonoBehaviour
             {
                 cSingleton<GlobalManager>.instance.isGameExitOn = true;
                 cSingleton<GlobalManager>.instance.Isconnect = true;
-                CommonPopup argPopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
-                argPopup.Init(CommonPopup.PopupType.OneButton, "연결 끊김", "서버와의 연결이 끊어졌습니다.\n네트워크 상태를 확인해주세요.", () => QuitCommon());
+                CommonPopup disconnectPopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
+                disconnectPopup.Init(CommonPopup.PopupType.OneButton, "연결 끊김", "서버와의 연결이 끊어졌습니다.\n네트워크 상태를 확인해주세요.", () => QuitCommon());
             }
         }
     }
