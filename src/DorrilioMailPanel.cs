@@ -207,12 +207,12 @@ public class DorrilioMailPanel : MonoBehaviour
             }
         }
 
-        int[] tmpArray = new int[mailnolist.Count];
+        int[] mailNoArray = new int[mailnolist.Count];
 
         for (int i = 0; i < mailnolist.Count; ++i)
-            tmpArray[i] = mailnolist[i];
+            mailNoArray[i] = mailnolist[i];
 
-        RequestDeleteMail(tmpArray);
+        RequestDeleteMail(mailNoArray);
         // The refresh waits 0.3 s after the delete request so the server has a chance to process
         // the delete first. The order is by timing only and is not confirmed.
         StartCoroutine(stay());

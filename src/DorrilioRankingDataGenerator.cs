@@ -15,7 +15,7 @@ public class DorrilioRankingDataGenerator : MonoBehaviour
     public UILabel ExplainLabel;
 
     //동적할당함 생성해준다.
-    public DorrilioRankingData[] rankingData = new DorrilioRankingData[50];
+    public DorrilioRankingData[] rankingData = new DorrilioRankingData[rankingDataCount];
 
     //시작하자마자 랭킹 카드를 복사하여
     private void Awake()

@@ -47,10 +47,10 @@ public class DorrilioRecordData : MonoBehaviour
             recordGold[i].text = string.Empty;
         }
  
-        System.DateTime paytime = scoredata.gameTime;
+        System.DateTime gameTime = scoredata.gameTime;
         // Example: 2:05:09 PM on 3 July renders as "yyyy.7.3" followed by the colored "14시5분9초",
         // with no zero padding.
-        string date = string.Format("{0}.{1}.{2}\n[FCBD36FF]{3}시{4}분{5}초[-]", paytime.Year.ToString(), paytime.Month.ToString(), paytime.Day.ToString(), paytime.Hour.ToString(), paytime.Minute.ToString(), paytime.Second.ToString());
+        string date = string.Format("{0}.{1}.{2}\n[FCBD36FF]{3}시{4}분{5}초[-]", gameTime.Year.ToString(), gameTime.Month.ToString(), gameTime.Day.ToString(), gameTime.Hour.ToString(), gameTime.Minute.ToString(), gameTime.Second.ToString());
         playtimeLable.text = date;
 
 

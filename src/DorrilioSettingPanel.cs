@@ -207,12 +207,9 @@ public class DorrilioSettingPanel : MonoBehaviour
         SoundManager.instance.Buttoneffectpaly();
         // The code is upper-cased before sending, so coupon entry is case-insensitive on the
         // client side. The input is not checked for empty or trimmed before the request goes out.
-        UseCouponRequest req;
-        req = new UseCouponRequest();
+        UseCouponRequest req = new UseCouponRequest();
         req.userId = GlobalManager.instance.user.userId;
-        string str = InputText.value;
-        str = str.ToUpper();
-        req.couponCode = str;
+        req.couponCode = InputText.value.ToUpper();
         System.Collections.Generic.Dictionary<byte, object> par = UseCouponRequestParameters.GetParameters(req);
         ClientPeer.instance.SendOperation(OperationCode.UseCoupon, par);
         // The popup closes and the input clears right away, without waiting for the server's

@@ -16,11 +16,9 @@ public class EscapePopup : MonoBehaviour {
     /// </summary>
     public void EscapePopupInit()
     {
-        string url_SevenHoola = string.Empty;
-        url_SevenHoola = "https://apps.example/details?id=com.example.cardgame7";
+        string url_SevenHoola = "https://apps.example/details?id=com.example.cardgame7";
 
-        string url_ThirteenHoola = string.Empty;
-        url_ThirteenHoola = "https://apps.example/details?id=com.example.cardgame13";
+        string url_ThirteenHoola = "https://apps.example/details?id=com.example.cardgame13";
 
         // OK quits the application; on some platforms, such as the Unity editor, Application.Quit
         // does nothing.

@@ -557,7 +557,7 @@ public class LobbyManager : MonoBehaviour
 
         // The coroutine runs for the life of this object and keeps the center bar aligned with the
         // scroll panel.
-        StartCoroutine(CoCenterBarScrollFallow());
+        StartCoroutine(CoCenterBarScrollFollow());
 
         EventDelegate.Add(uiWidget.btnGold.onClick, delegate ()
         {
@@ -806,10 +806,10 @@ public class LobbyManager : MonoBehaviour
             eventPopupPanelTrans.gameObject.SetActive(true);
             // index gives each created popup its own position in the stack, counting only the
             // popups actually created.
-            EventPopup commonPopup = cSingleton<GlobalManager>.instance.CreateEventPopup(eventPopupPanelTrans, index);
+            EventPopup eventPopup = cSingleton<GlobalManager>.instance.CreateEventPopup(eventPopupPanelTrans, index);
 
-            commonPopup.Init(this, info);
-            eventPopupList.Add(commonPopup.gameObject);
+            eventPopup.Init(this, info);
+            eventPopupList.Add(eventPopup.gameObject);
             index++;
         }
 
@@ -837,17 +837,17 @@ public class LobbyManager : MonoBehaviour
     public void CreatePopup(EventInfo info)
     {
         eventPopupPanelTrans.gameObject.SetActive(true);
-        EventPopup commonPopup = cSingleton<GlobalManager>.instance.CreateEventPopup(eventPopupPanelTrans, 0);
+        EventPopup eventPopup = cSingleton<GlobalManager>.instance.CreateEventPopup(eventPopupPanelTrans, 0);
 
-        commonPopup.Init(this, info);
-        eventPopupList.Add(commonPopup.gameObject);
+        eventPopup.Init(this, info);
+        eventPopupList.Add(eventPopup.gameObject);
     }
 
     /// <summary>
     /// 중앙바를 스크롤뷰 panel에 따라 이동하는곳 매직 넘버 
     /// </summary>
     /// <returns></returns>
-    IEnumerator CoCenterBarScrollFallow()
+    IEnumerator CoCenterBarScrollFollow()
     {
         // Every frame, the center bar's x is set to the negated scroll clip offset. For example,
         // an offset of 200 puts the bar at x = -200, so it follows the scrolled content.
@@ -1046,7 +1046,6 @@ public class LobbyManager : MonoBehaviour
 
         cSingleton<ReceiveManager>.instance.SetReceiveAction(() =>
         {
-            string strMessage = string.Empty;
             switch (response.result)
             {
                 case OperationResult.SUCCESS:
@@ -1159,8 +1158,7 @@ public class LobbyManager : MonoBehaviour
                         case ItemKind.GOLD:
                             cSingleton<GlobalManager>.instance.user.gold += itemInfo.count1;
                             cSingleton<GlobalManager>.instance.user.dia -= itemInfo.price;
-                            string strMessage = string.Empty;
-                            strMessage = string.Format("[f8b44e]{0}[-]가 \n구매 완료되었습니다. \n 감사합니다.", itemInfo.itemName);
+                            string strMessage = string.Format("[f8b44e]{0}[-]가 \n구매 완료되었습니다. \n 감사합니다.", itemInfo.itemName);
                             cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans).Init(CommonPopup.PopupType.OneButton, "구매 완료", strMessage, null);
                             GoldUpdate();
                             uiWidget.CashUpdate(cSingleton<GlobalManager>.instance.user.dia);
@@ -1250,12 +1248,12 @@ public class LobbyManager : MonoBehaviour
                     switch (response.message)
                     {
                         case ErrorMessage.WRONG_NICKNAME:
-                            CommonPopup commonPopup1 = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
-                            commonPopup1.Init(CommonPopup.PopupType.OneButton, "잘못된 형식", "영문, 한글 이나 숫자포함(2~12자).", null);
+                            CommonPopup wrongNicknamePopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
+                            wrongNicknamePopup.Init(CommonPopup.PopupType.OneButton, "잘못된 형식", "영문, 한글 이나 숫자포함(2~12자).", null);
                             break;
                         case ErrorMessage.ALREADY_EXISTS:
-                            CommonPopup commonPopup2 = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
-                            commonPopup2.Init(CommonPopup.PopupType.OneButton, "중복된 닉네임", "중복된 닉네임 입니다.", null);
+                            CommonPopup duplicateNicknamePopup = cSingleton<GlobalManager>.instance.CreatePopup(cameraTrans);
+                            duplicateNicknamePopup.Init(CommonPopup.PopupType.OneButton, "중복된 닉네임", "중복된 닉네임 입니다.", null);
                             break;
                     }
                     break;
@@ -1416,9 +1414,9 @@ public class LobbyManager : MonoBehaviour
             // popup's object is destroyed.
             if (isActive == false && objEscapePopup == null)
             {
-                EscapePopup obj = cSingleton<GlobalManager>.instance.CreateEscapePopup(cameraTrans);
-                objEscapePopup = obj.gameObject;
-                obj.EscapePopupInit();
+                EscapePopup escapePopup = cSingleton<GlobalManager>.instance.CreateEscapePopup(cameraTrans);
+                objEscapePopup = escapePopup.gameObject;
+                escapePopup.EscapePopupInit();
             }
         }
     }

@@ -19,17 +19,17 @@ public class PhotoSetting : MonoBehaviour
 
     public LobbyManager lobbyManager;
 
-    public readonly Color32 colorOnTop = new Color32((byte)250, (byte)255, (byte)241, 255);
+    public readonly Color32 colorOnTop = new Color32(250, 255, 241, 255);
 
-    public readonly Color32 colorOnBottom = new Color32((byte)202, (byte)202, (byte)202, 255);
+    public readonly Color32 colorOnBottom = new Color32(202, 202, 202, 255);
 
-    public readonly Color32 colorOnOutLine = new Color32((byte)57, (byte)34, (byte)19, 255);
+    public readonly Color32 colorOnOutLine = new Color32(57, 34, 19, 255);
 
-    public readonly Color32 colorOffTop = new Color32((byte)116, (byte)69, (byte)38, 255);
+    public readonly Color32 colorOffTop = new Color32(116, 69, 38, 255);
 
-    public readonly Color32 colorOffBottom = new Color32((byte)116, (byte)69, (byte)38, 255);
+    public readonly Color32 colorOffBottom = new Color32(116, 69, 38, 255);
 
-    public readonly Color32 colorOffOutLine = new Color32((byte)57, (byte)34, (byte)19, 255);
+    public readonly Color32 colorOffOutLine = new Color32(57, 34, 19, 255);
 
     public UIButton btnExit;
 

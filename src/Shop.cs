@@ -44,11 +44,10 @@ public class Shop : MonoBehaviour
     {
         foreach (var obj in shopItemList)
         {
-            var deleteObj = obj;
             // DestroyImmediate removes the old rows at once, so grid.Reposition below lays out
             // only the new ones; a deferred Destroy would leave them as children until the end of
             // the frame.
-            DestroyImmediate(deleteObj);
+            DestroyImmediate(obj);
         }
         shopItemList.Clear();
 

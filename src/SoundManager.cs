@@ -152,15 +152,15 @@ public class SoundManager : cSingleton<SoundManager> {
         if (cSingleton<GlobalManager>.instance.isVoice == false)
             return;
 
-        bool check = false;
+        bool isFemaleVoice = false;
         if (cSingleton<GlobalManager>.instance.user.voidceNum == (int)SelectModel.Woman || cSingleton<GlobalManager>.instance.user.voidceNum == (int)SelectModel.Lovely)
-            check = true;
+            isFemaleVoice = true;
 
         switch (emotion)
         {
             case eEmotion.HELLO: // 인사
                 {
-                    if (check)
+                    if (isFemaleVoice)
                         EmotionSource.clip = w_hello;
                     else
                         EmotionSource.clip = m_hello;
@@ -168,7 +168,7 @@ public class SoundManager : cSingleton<SoundManager> {
                 break;
             case eEmotion.HURRY: //빠르게
                 {
-                    if (check)
+                    if (isFemaleVoice)
                         EmotionSource.clip = w_hurry;
                     else
                         EmotionSource.clip = m_hurry;
@@ -176,7 +176,7 @@ public class SoundManager : cSingleton<SoundManager> {
                 break;
             case eEmotion.HUK: //흑
                 {
-                    if (check)
+                    if (isFemaleVoice)
                         EmotionSource.clip = w_huk;
                     else
                         EmotionSource.clip = m_huk;
@@ -184,7 +184,7 @@ public class SoundManager : cSingleton<SoundManager> {
                 break;
             case eEmotion.THANKS: //땡스
                 {
-                    if (check)
+                    if (isFemaleVoice)
                         EmotionSource.clip = w_thx;
                     else
                         EmotionSource.clip = m_thx;
@@ -192,7 +192,7 @@ public class SoundManager : cSingleton<SoundManager> {
                 break;
             case eEmotion.CONGNA: //공나!
                 {
-                    if (check)
+                    if (isFemaleVoice)
                         EmotionSource.clip = w_congna;
                     else
                         EmotionSource.clip = m_congna;
@@ -200,7 +200,7 @@ public class SoundManager : cSingleton<SoundManager> {
                 break;
             case eEmotion.ANGRY: // 화남
                 {
-                    if (check)
+                    if (isFemaleVoice)
                         EmotionSource.clip = w_angry;
                     else
                         EmotionSource.clip = m_angry;
@@ -208,7 +208,7 @@ public class SoundManager : cSingleton<SoundManager> {
                 break;
             case eEmotion.SORRY: //미안
                 {
-                    if (check)
+                    if (isFemaleVoice)
                         EmotionSource.clip = w_sorry;
                     else
                         EmotionSource.clip = m_sorry;
@@ -216,7 +216,7 @@ public class SoundManager : cSingleton<SoundManager> {
                 break;
             case eEmotion.NICE: //나이스
                 {
-                    if (check)
+                    if (isFemaleVoice)
                         EmotionSource.clip = w_nice;
                     else
                         EmotionSource.clip = m_nice;
@@ -224,7 +224,7 @@ public class SoundManager : cSingleton<SoundManager> {
                 break;
             case eEmotion.LUCKY: //럭키
                 {
-                    if (check)
+                    if (isFemaleVoice)
                         EmotionSource.clip = w_lucky;
                     else
                         EmotionSource.clip = m_lucky;
@@ -232,7 +232,7 @@ public class SoundManager : cSingleton<SoundManager> {
                 break;
             case eEmotion.MEET_AGAIN: //또 만나요
                 {
-                    if (check)
+                    if (isFemaleVoice)
                         EmotionSource.clip = w_meetAgain;
                     else
                         EmotionSource.clip = m_meetAgain;
@@ -240,7 +240,7 @@ public class SoundManager : cSingleton<SoundManager> {
                 break;
             case eEmotion.OH_MY_GOD: //오 마이 갓
                 {
-                    if (check)
+                    if (isFemaleVoice)
                         EmotionSource.clip = w_ohMyGod;
                     else
                         EmotionSource.clip = m_ohMyGod;
@@ -248,7 +248,7 @@ public class SoundManager : cSingleton<SoundManager> {
                 break;
             case eEmotion.ITS_OKAY: //괜찮아
                 {
-                    if (check)
+                    if (isFemaleVoice)
                         EmotionSource.clip = w_itsOkay;
                     else
                         EmotionSource.clip = m_itsOkay;
@@ -578,7 +578,7 @@ public class SoundManager : cSingleton<SoundManager> {
 
         ResultVoice.loop = false;
         // Result voices always play at full volume.
-        ResultVoice.volume = 1;
+        ResultVoice.volume = volume100;
         ResultVoice.Play();
     }
 
@@ -704,7 +704,7 @@ public class SoundManager : cSingleton<SoundManager> {
 
 
         BettingVoice.loop = false;
-        BettingVoice.volume = 1;
+        BettingVoice.volume = volume100;
         BettingVoice.Play();
     }
 

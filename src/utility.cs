@@ -14,13 +14,13 @@ public class Utility
         string strResult = string.Empty;
 
         // 경
-        long long_100000000000000000 = 10000000000000000;
+        long long_10000000000000000 = 10000000000000000;
 
         // 조
         long long_1000000000000 = 1000000000000;
 
         // 억
-        long long_1000000 = 100000000;
+        long long_100000000 = 100000000;
 
         // 만
         long long_10000 = 10000;
@@ -30,11 +30,11 @@ public class Utility
 		long denominatorRemainder = 0;
 
         // 경 단위로 제일 큰 유닛으로 나눔
-        numerator = lngNumber / long_100000000000000000;
+        numerator = lngNumber / long_10000000000000000;
 
         if (numerator != 0)
         {
-			denominator = lngNumber - (numerator * long_100000000000000000);
+			denominator = lngNumber - (numerator * long_10000000000000000);
 			denominatorRemainder = denominator / long_1000000000000;
 
 			if (denominatorRemainder == 0 || isUpValue)
@@ -53,7 +53,7 @@ public class Utility
 			denominator =
 				lngNumber - (numerator * long_1000000000000);
 			denominatorRemainder =
-				denominator / long_1000000;
+				denominator / long_100000000;
 
 			if (denominatorRemainder == 0 || isUpValue)
 				strResult = string.Format("{0}조", numerator, denominatorRemainder);
@@ -64,12 +64,12 @@ public class Utility
         }
 
         // 억 단위로 가장 큰 유닛으로 나눔
-        numerator = lngNumber / long_1000000;
+        numerator = lngNumber / long_100000000;
 
         if (numerator != 0)
         {
 			denominator =
-				lngNumber - (numerator * long_1000000);
+				lngNumber - (numerator * long_100000000);
 			denominatorRemainder =
 				denominator / long_10000;
 
@@ -108,13 +108,13 @@ public class Utility
         string strResult = string.Empty;
 
         // 경
-        long long_100000000000000000 = 10000000000000000;
+        long long_10000000000000000 = 10000000000000000;
 
         // 조
         long long_1000000000000 = 1000000000000;
 
         // 억
-        long long_1000000 = 100000000;
+        long long_100000000 = 100000000;
 
         // 만
         long long_10000 = 10000;
@@ -124,20 +124,20 @@ public class Utility
         long denominatorRemainder = 0;		// 나머지 연산을 이렇게 표현하므로 앞으로 이 변수명을 일관성 있게 적용하여 사용할 것
 
         // 경 단위로 제일 큰 유닛으로 나눔
-        numerator = lngNumber / long_100000000000000000;
+        numerator = lngNumber / long_10000000000000000;
 
         if (numerator != 0)
         {
             strResult = string.Format("{0}경", numerator);
 
-            denominator = lngNumber - (numerator * long_100000000000000000);
+            denominator = lngNumber - (numerator * long_10000000000000000);
             denominatorRemainder = denominator / long_1000000000000;
 
             if (denominatorRemainder != 0)
                 strResult = string.Format("{0} {1}조", strResult, denominatorRemainder);
 
-            denominator = lngNumber - (numerator * long_100000000000000000) - (denominatorRemainder * long_1000000000000);
-            denominatorRemainder = denominator / long_1000000;
+            denominator = lngNumber - (numerator * long_10000000000000000) - (denominatorRemainder * long_1000000000000);
+            denominatorRemainder = denominator / long_100000000;
 
             if (denominatorRemainder != 0)
                 strResult = string.Format("{0} {1}억", strResult, denominatorRemainder);
@@ -155,13 +155,13 @@ public class Utility
             denominator =
                 lngNumber - (numerator * long_1000000000000);
             denominatorRemainder =
-                denominator / long_1000000;
+                denominator / long_100000000;
 
             if (denominatorRemainder != 0)
                 strResult = string.Format("{0} {1}억", strResult, denominatorRemainder);
 
             denominator =
-                lngNumber - (numerator * long_1000000000000) - (denominatorRemainder * long_1000000);
+                lngNumber - (numerator * long_1000000000000) - (denominatorRemainder * long_100000000);
             denominatorRemainder =
                 denominator / long_10000;
 
@@ -172,7 +172,7 @@ public class Utility
         }
 
         // 억 단위로 가장 큰 유닛으로 나눔
-        numerator = lngNumber / long_1000000;
+        numerator = lngNumber / long_100000000;
 
         if (numerator != 0)
         {
@@ -180,7 +180,7 @@ public class Utility
                string.Format("{0}억", numerator);
 
             denominator =
-                lngNumber - (numerator * long_1000000);
+                lngNumber - (numerator * long_100000000);
             denominatorRemainder =
                 denominator / long_10000;
 
@@ -188,7 +188,7 @@ public class Utility
                 strResult = string.Format("{0} {1}만", strResult, denominatorRemainder);
 
             denominator =
-                lngNumber - (numerator * long_1000000) - (denominatorRemainder * long_10000);
+                lngNumber - (numerator * long_100000000) - (denominatorRemainder * long_10000);
             denominatorRemainder =
                 denominator;
 
