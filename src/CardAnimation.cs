@@ -60,9 +60,9 @@ public class CardAnimation : MonoBehaviour
                 spCards[i].color = new Color(0.3f, 0.3f, 0.3f);
                 sum++;
             }
-            foreach (SutdaCard str in listGe)
+            foreach (SutdaCard genealogyCard in listGe)
             {
-                listClone.Add(str);
+                listClone.Add(genealogyCard);
             }
             // Starts at sum so the dimmed cards keep their slots and the hand cards are drawn
             // after them at full brightness.

@@ -67,8 +67,7 @@ public class EffectManager : MonoBehaviour
     {
         listMoneyType.Clear();
 
-        int moneyCnt = moneyCount;
-        SetMoneyType((long)parammoney);
+        SetMoneyType(parammoney);
         foreach(MoneyType moneyType in listMoneyType)
         {
             foreach (Money money in moneys)
@@ -228,9 +227,9 @@ public class EffectManager : MonoBehaviour
 
         foreach (Money mn in listMoney)
         {
-            int index2 = inGameManager.GetClientSlot(response.firstPos);
-            Vector3 pos2 = inGameManager.inGameUserSlots[index2].moneyStartPos.transform.position;
-            mn.VictoryUserGo(mn.transform.position, pos2);
+            int winnerIndex = inGameManager.GetClientSlot(response.firstPos);
+            Vector3 winnerMoneyPos = inGameManager.inGameUserSlots[winnerIndex].moneyStartPos.transform.position;
+            mn.VictoryUserGo(mn.transform.position, winnerMoneyPos);
         }
         SoundManager.instance.MoneyTakePlay();
         listMoney.Clear();

@@ -30,7 +30,7 @@ public class EquipItems : MonoBehaviour
 
             // The integer Random.Range excludes its upper bound, so quality falls in 0..11. The
             // Quality enum must have at least 12 values.
-            int itemCount = 12;
+            int qualityCount = 12;
 
             for (int i = 0, imax = itemIDs.Length; i < imax; ++i)
             {
@@ -41,7 +41,7 @@ public class EquipItems : MonoBehaviour
                 if (baseItem != null)
                 {
                     InvGameItem item = new InvGameItem(itemID, baseItem);
-                    item.quality = (InvGameItem.Quality)Random.Range(0, itemCount);
+                    item.quality = (InvGameItem.Quality)Random.Range(0, qualityCount);
                     item.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
                     eq.Equip(item);
                 }

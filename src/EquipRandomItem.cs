@@ -16,13 +16,13 @@ public class EquipRandomItem : MonoBehaviour
         var items = InvDatabase.list[0].items;
         if (items.Count == 0) return;
 
-        int itemCount = 12;
+        int qualityCount = 12;
         int index = Random.Range(0, items.Count);
         InvBaseItem baseItem = items[index];
         // The position within that database's list serves as the item ID.
         InvGameItem item = new InvGameItem(index, baseItem);
         // Quality is drawn from 0..11 because the upper bound is exclusive.
-        item.quality = (InvGameItem.Quality)Random.Range(0, itemCount);
+        item.quality = (InvGameItem.Quality)Random.Range(0, qualityCount);
         item.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
         equipment.Equip(item);
     }

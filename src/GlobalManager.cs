@@ -412,7 +412,7 @@ public class GlobalManager : cSingleton<GlobalManager>
     /// </summary>
     public SutdaPlayer GetNewPlayerData(PlayerInfo info)
     {
-        SutdaPlayer player = new SutdaPlayer()
+        return new SutdaPlayer()
         {
              picURL = info.picURL,
              nickname = info.nickname,
@@ -421,7 +421,6 @@ public class GlobalManager : cSingleton<GlobalManager>
              isDead = info.isDead,
              isAllIn = info.isAllIn
         };
-        return player;
     }
 
     /// <summary>
@@ -445,13 +444,12 @@ public class GlobalManager : cSingleton<GlobalManager>
     }
     public SutdaCard GetNewCard(Card card)
     {
-        SutdaCard sutda = new SutdaCard()
+        return new SutdaCard()
         {
             month = card.month,
             pattern = card.pattern,
             isOpened = card.isOpened,
         };
-        return sutda;
     }
     /// <summary>
     /// Same conversion as the hand data, but kept in a separate dictionary that is cleared on each

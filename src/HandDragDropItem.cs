@@ -131,7 +131,7 @@ public class HandDragDropItem : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
             isEnd = true;
             StopCoroutine(CoFunction);
-            centerPix = StartCoroutine(CoCenterPix());
+            centerFix = StartCoroutine(CoCenterFix());
             tpHandBack.ResetToBeginning();
             tpHandBack.PlayForward();
             tpHandBack.enabled = true;
@@ -142,11 +142,11 @@ public class HandDragDropItem : MonoBehaviour
         }
     }
 
-    private Coroutine centerPix;
+    private Coroutine centerFix;
     /// <summary>
     /// Keeps x and z pinned while the return tween plays, until TweenPositionFinished stops it.
     /// </summary>
-    private IEnumerator CoCenterPix()
+    private IEnumerator CoCenterFix()
     {
         while (true)
         {
@@ -160,9 +160,9 @@ public class HandDragDropItem : MonoBehaviour
     }
     private void TweenPositionFinished()
     {
-        if(centerPix != null)
+        if(centerFix != null)
         {
-            StopCoroutine(centerPix);
+            StopCoroutine(centerFix);
         }
         ResetHand();
     }

@@ -1124,16 +1124,14 @@ public class InGameManager : MonoBehaviour
     /// </summary>
     public PlayerPosition GetFirstStandardPos(int index, PlayerPosition firstOpenPos = PlayerPosition.NONE)   
     {
-        PlayerPosition pos = PlayerPosition.NONE;
-
         int posIndex = 0;
-        int _firstOpenPos = (int)cSingleton<GlobalManager>.instance.firstPos;
+        int startPos = (int)cSingleton<GlobalManager>.instance.firstPos;
         if (firstOpenPos != PlayerPosition.NONE)
         {
-            _firstOpenPos = (int)firstOpenPos;
+            startPos = (int)firstOpenPos;
         }
 
-        posIndex = _firstOpenPos + index;
+        posIndex = startPos + index;
 
         // The upper wrap runs first and the lower wrap second. A sum equal to Length therefore
         // drops to 0 and is pushed back to Length, which keeps 0 out of the result.
@@ -1143,9 +1141,7 @@ public class InGameManager : MonoBehaviour
         if (posIndex <= 0) 
             posIndex += inGameUserSlots.Length;
 
-        pos = (PlayerPosition)posIndex;
-
-        return pos;
+        return (PlayerPosition)posIndex;
     }
 
     void RoomDrawData()

@@ -60,12 +60,12 @@ public class SelectGenealogy : MonoBehaviour {
                 {
                     return;
                 }
-                List<Card> arrayList = new List<Card>();
-                arrayList.Add(new Card() { month = genealogyList[j].card1.month, pattern = genealogyList[j].card1.pattern, isOpened = genealogyList[j].card1.isOpened });
-                arrayList.Add(new Card() { month = genealogyList[j].card2.month, pattern = genealogyList[j].card2.pattern, isOpened = genealogyList[j].card2.isOpened });
+                List<Card> cardList = new List<Card>();
+                cardList.Add(new Card() { month = genealogyList[j].card1.month, pattern = genealogyList[j].card1.pattern, isOpened = genealogyList[j].card1.isOpened });
+                cardList.Add(new Card() { month = genealogyList[j].card2.month, pattern = genealogyList[j].card2.pattern, isOpened = genealogyList[j].card2.isOpened });
 
                 // Sends only the chosen pair to the server.
-                inGameManager.RequestSelectGenealogy(arrayList);
+                inGameManager.RequestSelectGenealogy(cardList);
             });
         }
 
@@ -82,13 +82,13 @@ public class SelectGenealogy : MonoBehaviour {
                     return;
                 }
 
-                List<Card> arrayList = new List<Card>();
+                List<Card> cardList = new List<Card>();
                 for (int i = 0; i < cards.Count; i++)
                 {
-                    arrayList.Add(new Card() { month = cards[i].month, pattern = cards[i].pattern, isOpened = cards[i].isOpened });
+                    cardList.Add(new Card() { month = cards[i].month, pattern = cards[i].pattern, isOpened = cards[i].isOpened });
                 }
 
-                inGameManager.RequestSelectGenealogy(arrayList);
+                inGameManager.RequestSelectGenealogy(cardList);
             }
         });
 
@@ -229,8 +229,7 @@ public class SelectGenealogy : MonoBehaviour {
     {
         for(int i = 0; i < objList.Count; i++)
         {
-            GameObject objCard = objList[i];
-            Destroy(objCard);
+            Destroy(objList[i]);
         }
         objList.Clear();
     }

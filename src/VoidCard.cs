@@ -12,7 +12,7 @@ public class VoidCard : MonoBehaviour {
 
     public GameObject activeObj;
 
-    float moveSpeed = 0.2f;
+    float moveDuration = 0.2f;
 
     // Use this for initialization
     public void Setting ()
@@ -22,8 +22,8 @@ public class VoidCard : MonoBehaviour {
         tr = GetComponent<TweenRotation>();
         EventDelegate.Add(tp.onFinished, ActionFinished);
 
-        tp.duration = moveSpeed;
-        tr.duration = moveSpeed;
+        tp.duration = moveDuration;
+        tr.duration = moveDuration;
     }
 
     /// <summary>
