@@ -24,7 +24,7 @@ public class InGameUserSlot : MonoBehaviour
 
     public UISprite progressbar;
     Coroutine coFunction;
-    Coroutine coFunction2;
+    Coroutine coOneSecondSound;
 
     /// <summary>
     /// Layout positions of the card objects, captured in Init. ResetSlot moves the cards back to
@@ -219,7 +219,7 @@ public class InGameUserSlot : MonoBehaviour
 
         progressbar.fillAmount = 1.0f;
 
-        if (coFunction != null || coFunction2 != null)
+        if (coFunction != null || coOneSecondSound != null)
         {
             StopTimer();
         }
@@ -256,7 +256,7 @@ public class InGameUserSlot : MonoBehaviour
             {
                 isFiveSecondsVoice = true;
 
-                coFunction2 = StartCoroutine(OneSecondSound());
+                coOneSecondSound = StartCoroutine(OneSecondSound());
             }
 
             yield return null;
@@ -276,9 +276,9 @@ public class InGameUserSlot : MonoBehaviour
             StopCoroutine(coFunction);
         }
 
-        if (coFunction2 != null)
+        if (coOneSecondSound != null)
         {
-            StopCoroutine(coFunction2);
+            StopCoroutine(coOneSecondSound);
         }
 
         OffTimer();

@@ -144,7 +144,7 @@ public struct BettingResponse
 		sb.AppendFormat("nextPos : {0}\n", nextPos);
 		sb.AppendFormat("actionList : ");
 		// Same null rule as above. The loop variable shadows the action field only inside this
-		// loop; line 128 has already logged the field.
+		// loop; the field is already logged above.
 		foreach (var action in actionList)
 		{
 			sb.AppendFormat("{0} ", action);

@@ -222,9 +222,7 @@ public class Utility
     }
 	public static string GetLongToString(long number)
     {
-        string strValue = string.Empty;
-
-        strValue = string.Format("{0:#,###}", number);
+        string strValue = string.Format("{0:#,###}", number);
 
         if (strValue == string.Empty) return "0";
 
@@ -232,9 +230,7 @@ public class Utility
     }
 	public static string GetIntToString(int number)
     {
-        string strValue = string.Empty;
-
-        strValue = string.Format("{0:#,###}", number);
+        string strValue = string.Format("{0:#,###}", number);
 
         if (strValue == string.Empty) return "0";
 
